@@ -1,0 +1,219 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Text;
+using System.DirectoryServices;
+using System.Runtime.CompilerServices;
+using System.DirectoryServices.ActiveDirectory;
+using System.Net;
+
+namespace FreeADAccountManager
+{
+    public class ServiceHelpUtil
+    {
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public static List<string> GetNamesFromGuids(List<string> guids, string attribute, string managedScope)
+        {
+            List<string> resultList = new List<string>();
+
+            //set default attribute
+            attribute = string.IsNullOrEmpty(attribute) ? "displayname" : attribute;
+
+            string param = string.Empty;
+
+            foreach (string guidStr in guids)
+            {
+                string resultStr = string.Empty;
+
+                try
+                {
+                    param = string.Format("LDAP://{0}/", guidStr);
+
+                    DirectoryEntry newDirEntry = new System.DirectoryServices.DirectoryEntry(param);
+
+                    if (newDirEntry.Properties.Contains(attribute))
+                    {
+                        resultStr = newDirEntry.Properties[attribute][0].ToString();
+                    }
+                    else
+                    {
+                        resultStr = newDirEntry.Properties["displayname"][0].ToString();
+                    }  
+
+                    resultList.Add(resultStr);
+                }
+                catch
+                {
+                   //igore this error;
+                }                             
+            }
+
+            return resultList;
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public static string GetNameFromIPAddress(String ipAddress)
+        {
+            IPHostEntry hostEntry;
+
+            string name;
+
+            try
+            {
+                hostEntry = Dns.GetHostEntry(ipAddress);
+            }
+            catch
+            {
+                hostEntry = new IPHostEntry();
+            }
+
+            name = hostEntry.HostName;
+
+            return name;
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public static void ApplyComputerChanges(Dictionary<string, string> changedAttributes, string compName, string managedScope)
+        {
+            string sFilter = string.Format("(&(objectClass=computer)(Name={0}))", EscapeLdapFilterValue(compName));
+
+            string ldapPath = string.Format("LDAP://{0}", managedScope);
+
+            DirectoryEntry entry = new DirectoryEntry(ldapPath);
+
+            using (DirectorySearcher deSearch = new DirectorySearcher(entry, sFilter))
+            {
+                deSearch.CacheResults = false;
+
+                SearchResult result = deSearch.FindOne();
+
+                if (result != null)
+                {
+                    try
+                    {
+                        var objGuid = new Guid((byte[])result.Properties["objectGUID"][0]).ToString();
+
+                        string usertoModify = string.Format("LDAP://<GUID={0}>", objGuid);
+
+                        DirectoryEntry userEntry = new DirectoryEntry(usertoModify);
+
+                        foreach (var aChangedEntry in changedAttributes)
+                        {
+                            switch (aChangedEntry.Key)
+                            {
+                                case "memberOf":
+                                    string[] groups = aChangedEntry.Value.Split(';');
+
+                                    for (int i = 0; i < groups.Length; i++)
+                                    {
+                                        string adGroupsStr = groups[i];
+
+                                        string groupParam = string.Format("LDAP://{0}/", adGroupsStr);
+
+                                        DirectoryEntry groupEntry = new DirectoryEntry(groupParam);
+
+                                        if (!groupEntry.Properties.Contains(aChangedEntry.Key))
+                                        {
+                                            //add new att directly
+                                            userEntry.Properties[aChangedEntry.Key].Value = (string)userEntry.Properties["distinguishedName"][0];
+                                        }
+                                        else
+                                        {
+                                            //append a att.
+                                            userEntry.Properties[aChangedEntry.Key].Add((string)userEntry.Properties["distinguishedName"][0]);
+                                        }
+
+                                        groupEntry.CommitChanges();
+                                        groupEntry.Close();
+                                    }
+                                    break;
+                                default:
+                                    if (userEntry.Properties.Contains(aChangedEntry.Key))
+                                    {
+                                        //replace existing att.
+                                        userEntry.Properties[aChangedEntry.Key].Value = aChangedEntry.Value;
+                                    }
+                                    else
+                                    {
+                                        //add new att.
+                                        userEntry.Properties[aChangedEntry.Key].Add(aChangedEntry.Value);
+                                    }
+                                    break;
+                            }
+                        }
+
+                        userEntry.CommitChanges();
+                    }
+                    catch (Exception ex)
+                    {
+                        string errorMessage = ex.Message;
+                    }
+
+                }
+            }
+        }
+
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public static List<string> LoadSchemaAttributes(ObjectType type)
+        {
+            List<string> allTypeAttributes = new List<string>();
+
+            //get schema info
+            ActiveDirectorySchema schema = ActiveDirectorySchema.GetCurrentSchema();
+
+            ActiveDirectorySchemaClass schemaClass = schema.FindClass(type.ToString().ToLower());
+
+            foreach (var attribute in schemaClass.MandatoryProperties)
+            {
+                allTypeAttributes.Add(attribute.ToString().ToLower());
+            }
+            foreach (var attribute in schemaClass.OptionalProperties)
+            {
+                if (!allTypeAttributes.Contains(attribute.ToString().ToLower()))
+                {
+                    allTypeAttributes.Add(attribute.ToString().ToLower());
+                }
+            }
+
+            return allTypeAttributes;
+        }
+
+        private static string EscapeLdapFilterValue(string value)
+        {
+            if (string.IsNullOrEmpty(value))
+            {
+                return value;
+            }
+
+            StringBuilder sb = new StringBuilder();
+
+            foreach (char ch in value)
+            {
+                switch (ch)
+                {
+                    case '\\':
+                        sb.Append("\\5c");
+                        break;
+                    case '*':
+                        sb.Append("\\2a");
+                        break;
+                    case '(':
+                        sb.Append("\\28");
+                        break;
+                    case ')':
+                        sb.Append("\\29");
+                        break;
+                    case '\0':
+                        sb.Append("\\00");
+                        break;
+                    default:
+                        sb.Append(ch);
+                        break;
+                }
+            }
+
+            return sb.ToString();
+        }
+    }
+}

@@ -1,0 +1,222 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Windows.Forms;
+
+namespace FreeADAccountManager
+{
+    public partial class UCSearchSettings : UserControl
+    {
+        private ObjTypeSearchSetting objTypeSearchSetting;
+
+        /// <summary>
+        /// ユーザコントロール初期化
+        /// </summary>
+        public UCSearchSettings()
+        {
+            InitializeComponent();
+        }
+
+        /// <summary>
+        /// 設定反映処理
+        /// </summary>
+        /// <param name="settings"></param>
+        public void LoadSettings(ObjTypeSearchSetting settings)
+        {
+            //項目ごとの値を反映
+            cbSatisfyConditions.Checked = settings.isNeedAnd;
+
+            //gridの初期化
+            dgvQueryData.Rows.Clear();
+            foreach (var maySearch in settings.propertyWidSearchMode)
+            {
+                dgvQueryData.Rows.Add(maySearch.Key, string.Join(",", ObjTypeSearchSetting.GetStringModesFromInt(maySearch.Value).ToArray()));
+            }
+
+            objTypeSearchSetting = settings;
+
+            lbDisplayAttrs.Items.Clear();
+            foreach (var dAttr in settings.propColList)
+            {
+                var attrExt = new ListItemExtender(dAttr.Value, dAttr.Key);
+                lbDisplayAttrs.Items.Add(attrExt);
+            }
+        }
+
+        private void btnAddQueryAttr_Click(object sender, EventArgs e)
+        {
+            var frmAdd = new FormSearchAttribute(true);
+            var result = frmAdd.ShowDialog();
+            if (result == System.Windows.Forms.DialogResult.OK)
+            {
+                objTypeSearchSetting.propertyWidSearchMode[frmAdd.LdapAttribute] = frmAdd.ConditionsCode;
+                LoadSettings(objTypeSearchSetting);
+            }
+        }
+
+        private void btnEditQuery_Click(object sender, EventArgs e)
+        {
+            //編集対象を取得
+            if (dgvQueryData.SelectedRows.Count > 0)
+            {
+                var frmEdit = new FormSearchAttribute(true);
+                foreach (DataGridViewRow dr in dgvQueryData.SelectedRows)
+                {
+                    frmEdit.LoadSettings(dr.Cells[0].FormattedValue.ToString(), ObjTypeSearchSetting.GetCodeFromModes(dr.Cells[1].FormattedValue.ToString().Split(',').ToList()));
+                    break;
+                }
+
+                var frmResult = frmEdit.ShowDialog();
+                if (frmResult == System.Windows.Forms.DialogResult.OK)
+                {
+                    objTypeSearchSetting.propertyWidSearchMode[frmEdit.LdapAttribute] = frmEdit.ConditionsCode;
+                    LoadSettings(objTypeSearchSetting);
+                }
+            }
+        }
+
+        private void btnRemoveQuery_Click(object sender, EventArgs e)
+        {
+            foreach (DataGridViewRow dr in dgvQueryData.SelectedRows)
+            {
+                try
+                {
+                    objTypeSearchSetting.propertyWidSearchMode.Remove(dr.Cells["colAttribute"].FormattedValue.ToString());
+                }
+                catch
+                {
+                }
+            }
+
+            LoadSettings(objTypeSearchSetting);
+        }
+
+        private void btnAddDisAttr_Click(object sender, EventArgs e)
+        {
+            var frmAdd = new FormSearchAttribute(false);
+            var result = frmAdd.ShowDialog();
+            if (result == System.Windows.Forms.DialogResult.OK)
+            {
+                objTypeSearchSetting.propColList[frmAdd.LdapAttribute.ToLower()] = frmAdd.AttrDisplayName;
+            }
+
+            LoadSettings(objTypeSearchSetting);
+        }
+
+        private void btnEditAttr_Click(object sender, EventArgs e)
+        {
+            //編集対象を取得
+            var selObj = (ListItemExtender)lbDisplayAttrs.SelectedItem;
+            if (null == selObj)
+            {
+                return;
+            }
+
+            var frmEdit = new FormSearchAttribute(false);
+            frmEdit.LoadSettings(selObj.Value.ToString(), selObj.Text);
+            var frmResult = frmEdit.ShowDialog();
+            if (frmResult == System.Windows.Forms.DialogResult.OK)
+            {
+                objTypeSearchSetting.propColList[frmEdit.LdapAttribute.ToLower()] = frmEdit.AttrDisplayName;
+            }
+
+            LoadSettings(objTypeSearchSetting);
+        }
+
+        private void btnRemoveAttr_Click(object sender, EventArgs e)
+        {
+            if (null != lbDisplayAttrs.SelectedItems)
+            {
+                foreach (var dr in lbDisplayAttrs.SelectedItems)
+                {
+                    objTypeSearchSetting.propColList.Remove((dr as ListItemExtender).Value.ToString().ToLower());
+                }
+
+                LoadSettings(objTypeSearchSetting);
+            }
+        }
+
+        private void btnMoveUp_Click(object sender, EventArgs e)
+        {
+            MoveUp();
+
+            objTypeSearchSetting.propColList.Clear();
+            foreach (var dr in lbDisplayAttrs.Items)
+            {
+                objTypeSearchSetting.propColList.Add(((ListItemExtender)dr).Value.ToString().ToLower(), ((ListItemExtender)dr).Text);
+            }
+        }
+
+        private void btnMoveDown_Click(object sender, EventArgs e)
+        {
+            MoveDown();
+
+            objTypeSearchSetting.propColList.Clear();
+            foreach (var dr in lbDisplayAttrs.Items)
+            {
+                objTypeSearchSetting.propColList.Add(((ListItemExtender)dr).Value.ToString().ToLower(), ((ListItemExtender)dr).Text);
+            }
+        }
+
+        public void MoveUp()
+        {
+            //選択中の項目を上に移動します。
+            for (int i = 0; i < lbDisplayAttrs.Items.Count; i++)
+            {
+                if (lbDisplayAttrs.SelectedIndices.Contains(i) == false)
+                {
+                    continue;
+                }
+
+                bool isBlocked;
+                if (i > 0)
+                {
+                    isBlocked = lbDisplayAttrs.SelectedIndices.Contains(i - 1);
+                }
+                else
+                {
+                    isBlocked = true;
+                }
+
+                if (isBlocked == false)
+                {
+                    object item = lbDisplayAttrs.Items[i];
+                    lbDisplayAttrs.Items.Remove(item);
+                    lbDisplayAttrs.Items.Insert(i - 1, item);
+                    lbDisplayAttrs.SetSelected(i - 1, true);
+                }
+            }
+        }
+
+
+        public void MoveDown()
+        {
+            //選択中の項目を下に移動します。
+            for (int i = lbDisplayAttrs.Items.Count - 1; i > -1; --i)
+            {
+                if (lbDisplayAttrs.SelectedIndices.Contains(i) == false)
+                {
+                    continue;
+                }
+
+                bool isBlocked;
+                if (i < lbDisplayAttrs.Items.Count - 1)
+                {
+                    isBlocked = lbDisplayAttrs.SelectedIndices.Contains(i + 1);
+                }
+                else
+                {
+                    isBlocked = true;
+                }
+
+                if (isBlocked == false)
+                {
+                    object item = lbDisplayAttrs.Items[i];
+                    lbDisplayAttrs.Items.Remove(item);
+                    lbDisplayAttrs.Items.Insert(i + 1, item);
+                    lbDisplayAttrs.SetSelected(i + 1, true);
+                }
+            }
+        }
+    }
+}

@@ -1,0 +1,4 @@
+namespace FreeADAccountManager
+{
+    public delegate void ProgressDelegate(string progressText);
+}

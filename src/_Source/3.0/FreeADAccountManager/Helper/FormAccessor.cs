@@ -1,0 +1,248 @@
+using System;
+using System.Collections.Generic;
+using System.Data;
+using System.Linq;
+using System.Windows.Forms;
+
+using System.DirectoryServices;
+
+namespace FreeADAccountManager
+{
+    public class ObjectPickerUtil
+    {
+
+        public static Dictionary<string, string> ScopesWithConnectedDC = new Dictionary<string, string>();
+
+
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        public static List<string> GetOUAndContainerObjPropertiesFromDN(string distinguishedName)
+        {
+            List<string> results = new List<string>();
+
+            try
+            {
+                string url = string.Empty;
+                string containerObjPath = string.Format("LDAP://{0}", distinguishedName);
+                DirectoryEntry entry = new DirectoryEntry(containerObjPath);
+
+                DirectorySearcher searcher = new DirectorySearcher(entry);
+                searcher.Filter = "(objectclass=top)";
+                searcher.SearchScope = SearchScope.OneLevel;
+                foreach (SearchResult sr in searcher.FindAll())
+                {
+                    results.Add(sr.Properties["distinguishedName"][0].ToString());
+                }
+            }
+            catch (Exception ex)
+            {
+                Console.WriteLine(ex.Message);
+            }
+
+            return results;
+        }
+
+
+
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        public static DataTable GetADobjProperties(string scopeDN, 
+                                                   ObjectType objectType,
+                                                   string keyword)
+        {
+            DataTable returnResults = new DataTable("returnResults[displayName...]");
+
+            try
+            {
+                string containerObjPath = string.Empty;
+                containerObjPath = string.Format("LDAP://{0}", scopeDN);
+
+                using (DirectoryEntry entry = new DirectoryEntry(containerObjPath))
+                {
+                    DirectorySearcher searcher = new DirectorySearcher(entry);
+                    SearchSetting searchSetting = CurrentSettings.SearchConfig;
+
+                    Dictionary<ObjectType, ObjTypeSearchSetting> searchPars = searchSetting.searchPars;
+
+                    //create columns
+                    foreach (KeyValuePair<string, string> captionClName in searchPars[objectType].propColList)
+                    {
+                        DataColumn col = returnResults.Columns.Add();
+                        col.ColumnName = captionClName.Key;
+                        col.Caption = captionClName.Value;
+                    }
+
+                    //filter and search
+                    searcher.Filter = ObjectPickerUtil.GetFilterQueryString(searchPars[objectType], keyword);
+                    searcher.SearchScope = SearchScope.Subtree;
+
+                    foreach (SearchResult oResult in searcher.FindAll())
+                    {
+                        List<string> item = new List<string>();
+
+                        List<string> keysOfPairs = searchPars[objectType].propColList.Keys.ToList();
+                        foreach (string col in keysOfPairs)
+                        {
+                            string value = string.Empty;
+                            if (oResult.Properties.Contains(col))
+                            {
+                                value = oResult.Properties[col][0].ToString();
+
+                                //special for objectGUID
+                                if (col.ToLower().Equals("objectGUID".ToLower()))
+                                {
+                                    value = string.Empty;
+                                    byte[] bytes = (byte[])oResult.Properties[col][0];
+                                    var gg = new Guid(bytes); 
+                                    value = gg.ToString();
+                                }
+                            }
+
+                            item.Add(value);
+                        }
+
+                        returnResults.Rows.Add(item.ToArray());
+                    }
+                }
+            }
+            catch (Exception ex)
+            {
+                Console.WriteLine(ex.Message);
+            }
+
+
+            return returnResults;
+        }
+
+        
+
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        public static string GetFilterQueryString(ObjTypeSearchSetting objsearchSetting, string keyword)
+        {
+            string queryStr = string.Empty;
+
+            queryStr = "(&(objectCategory=" + objsearchSetting.objType + ")";
+
+            queryStr = queryStr + SearchFilterQueryStrSupportFunction(objsearchSetting);
+
+            queryStr = queryStr + ")";
+
+            queryStr = string.Format(queryStr, keyword);
+
+            return queryStr;
+        }
+
+
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        static string SearchFilterQueryStrSupportFunction(object objsearchSetting)
+        {
+            string queryStr = string.Empty;
+
+            foreach (var attrSettings in ((ObjTypeSearchSetting)objsearchSetting).propertyWidSearchMode.Keys)
+            {
+                List<string> modesOfSearch = GetSearchModeOptListFromEnum(((ObjTypeSearchSetting)objsearchSetting).propertyWidSearchMode[attrSettings]);
+
+                queryStr = queryStr + (modesOfSearch.Count > 1 ? string.Format("({0}", ((ObjTypeSearchSetting)objsearchSetting).isNeedAnd ? "&" : "|") : string.Empty);
+
+                foreach (var item in modesOfSearch)
+                {
+                    if (item.Equals(SearchMode.StartsWith.ToString()))
+                    {
+                        queryStr = queryStr + "(" + attrSettings + "={0}*)";
+                    }
+                    if (item.Equals(SearchMode.Contains.ToString()))
+                    {
+                        queryStr = queryStr + "(" + attrSettings + "=*{0}*)";
+                    }
+                    if (item.Equals(SearchMode.EndsWith.ToString()))
+                    {
+                        queryStr = queryStr + "(" + attrSettings + "=*{0})";
+                    }
+                    if (item.Equals(SearchMode.Equals.ToString()))
+                    {
+                        queryStr = queryStr + "(" + attrSettings + "={0})";
+                    }
+                    if (item.Equals(SearchMode.NotContains.ToString()))
+                    {
+                        queryStr = queryStr + "(!(" + attrSettings + "=*{0}*))";
+                    }
+                }
+              
+                queryStr = queryStr + (modesOfSearch.Count > 1 ? ")" : string.Empty);
+            }
+
+            return queryStr;
+        }
+
+
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        static List<string> GetSearchModeOptListFromEnum(int code)
+        {
+            List<string> results = new List<string>();
+
+            try
+            {
+                foreach (int val in Enum.GetValues(typeof(SearchMode)))
+                {
+                    if ((code & val) == val)
+                    {
+                        results.Add(((SearchMode)(val)).ToString());
+                    }
+                }
+            }
+            catch (Exception)
+            {
+            }
+
+            return results;
+        }
+
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        public static string GetQueryStrForAttribute(string attr, 
+                                                     int code, string keyWord,
+                                                     ObjectType objType)
+        {
+            string queryStr = string.Empty;
+
+            queryStr = "(&(objectCategory=" + objType + ")";
+            queryStr = queryStr + GetFilterStrForAttr(attr, code);
+            queryStr = queryStr + ")";
+
+            queryStr = string.Format(queryStr, keyWord);
+
+            return queryStr;
+        }
+
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        static string GetFilterStrForAttr(object attr, int code)
+        {
+            string outPutStr = string.Empty;
+            List<string> modesOfSearch = GetSearchModeOptListFromEnum(code);
+
+            foreach (var item in modesOfSearch)
+            {
+                if (item.Equals(SearchMode.StartsWith.ToString()))
+                {
+                    outPutStr = outPutStr + "(" + attr + "={0}*)";
+                }
+                else if (item.Equals(SearchMode.Contains.ToString()))
+                {
+                    outPutStr = outPutStr + "(" + attr + "=*{0}*)";
+                }
+                else if (item.Equals(SearchMode.EndsWith.ToString()))
+                {
+                    outPutStr = outPutStr + "(" + attr + "=*{0})";
+                }
+                else if (item.Equals(SearchMode.Equals.ToString()))
+                {
+                    outPutStr = outPutStr + "(" + attr + "={0})";
+                }
+                else if (item.Equals(SearchMode.NotContains.ToString()))
+                {
+                    outPutStr = outPutStr + "(!(" + attr + "=*{0}*))";
+                }
+            }
+
+            return outPutStr;
+        }
+
+    }
+}

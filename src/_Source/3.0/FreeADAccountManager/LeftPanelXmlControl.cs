@@ -1,0 +1,9 @@
+using System.Windows.Forms;
+
+using System.Xml.Serialization;
+
+using System.DirectoryServices;
+
+namespace FreeADAccountManager
+{
+}
