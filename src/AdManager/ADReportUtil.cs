@@ -473,6 +473,7 @@ namespace FreeADAccountManager
 
                     // Update the record to the UI
                     update(list);
+                    dataTable.Rows.Add(list.ToArray());
                     // Update the progress to the UI
                     progress(string.Format("{0} of {1} objects processed...{2}Last: {3}", i, count, Environment.NewLine, searchEntry.Path));
                     ++i;

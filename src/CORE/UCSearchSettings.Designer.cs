@@ -111,6 +111,7 @@ namespace FreeADAccountManager
             this.cbSatisfyConditions.TabIndex = 2;
             this.cbSatisfyConditions.Text = "全ての条件を満たす場合取得する";
             this.cbSatisfyConditions.UseVisualStyleBackColor = true;
+            this.cbSatisfyConditions.CheckedChanged += new System.EventHandler(this.cbSatisfyConditions_CheckedChanged);
             // 
             // groupBox2
             // 

@@ -43,6 +43,14 @@ namespace FreeADAccountManager
             }
         }
 
+        private void cbSatisfyConditions_CheckedChanged(object sender, EventArgs e)
+        {
+            if (objTypeSearchSetting != null)
+            {
+                objTypeSearchSetting.isNeedAnd = cbSatisfyConditions.Checked;
+            }
+        }
+
         private void btnAddQueryAttr_Click(object sender, EventArgs e)
         {
             var frmAdd = new FormSearchAttribute(true);

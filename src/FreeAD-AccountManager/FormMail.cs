@@ -23,6 +23,11 @@ namespace FreeADAccountManager
         private Label label7;
         private ErrorProvider errorProvider1;
 
+        public FormMail()
+        {
+            this.InitializeComponent();
+        }
+
         private void btnTest_Click(object sender, EventArgs e)
         {
             bool flag = true;

@@ -18,6 +18,11 @@ namespace FreeADAccountManager
 		private System.Windows.Forms.TabPage tpContact;
 		private UCSearchSettings ucContactSearchSettings;
 
+		public FormSearchSettings()
+		{
+			this.InitializeComponent();
+		}
+
 		private void FormSearchSettings_Load(object sender, EventArgs e)
 		{
 			this.ucComputerSearchSettings.LoadSettings(CurrentSettings.SearchConfig.searchPars[ObjectType.Computer]);

@@ -11,13 +11,16 @@ namespace FreeADAccountManager
         {
             EventHandler reConfigureDataGridView = delegate
             {
+                this.dgvData.Columns.Clear();
                 foreach (KeyValuePair<string, string> kv in this.presentation.DataGirdViewColumns)
                 {
-                    this.dgvData.Columns.Add(kv.Key, kv.Value);
+                    this.dgvData.Columns[this.dgvData.Columns.Add(kv.Key, kv.Value)].DataPropertyName = kv.Key;
                 }
             };
 
             dgvData.VisibleChanged += reConfigureDataGridView;
+            cbObjType.SelectedIndexChanged += reConfigureDataGridView;
+            searchSettingsToolStripMenuItem.Click += reConfigureDataGridView;
         }
     }
 }

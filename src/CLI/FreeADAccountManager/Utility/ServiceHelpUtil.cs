@@ -27,7 +27,7 @@ namespace FreeADAccountManager
 
                 try
                 {
-                    param = string.Format("LDAP://{0}/", guidStr);
+                    param = string.Format("LDAP://<GUID={0}>", guidStr);
 
                     DirectoryEntry newDirEntry = new System.DirectoryServices.DirectoryEntry(param);
 

@@ -12,12 +12,12 @@ namespace FreeADAccountManager
         {
             Form1 u = this;
             DataTable data = new DataTable();
-            AvailableFilters filterType = AvailableFilters.All;
-            ObjectType objType = ObjectType.User;
+            AvailableFilters filterType = this.reportFilter;
+            ObjectType objType = this.reportObjType;
             String desc = CurrentSettings.GetFilterByCategory(objType)[filterType];
             DialogResult dialogResult = DialogResult.Cancel;
 
-            Dictionary<String, String> searchList = ((SearchSetting)Program.searchSettings).searchPars[objType].propColList;
+            Dictionary<String, String> searchList = CurrentSettings.SearchConfig.searchPars[objType].propColList;
             foreach (KeyValuePair<string, string> pair in searchList)
             {
                 KeyValuePair<string, string> kv = pair;
@@ -47,7 +47,7 @@ namespace FreeADAccountManager
 
                     if (DialogResult.OK != dialogResult) break;
 
-                    data = (DataTable)ADAction.GetFilteredData(objType, filterType, this.tbScope.Text, formArg, del, add);
+                    data = (DataTable)ADReportUtil.ExecuteReport(objType, filterType, this.tbScope.Text, formArg.ReportArg, del, add);
 
                     this.Invoke(new EventHandler(delegate(Object o, EventArgs a) { this.dgvData.DataSource = data; }));
                     break;
@@ -61,7 +61,7 @@ namespace FreeADAccountManager
 
                     if (DialogResult.OK != dialogResult) break;
 
-                    data = (DataTable)ADAction.GetFilteredData(objType, filterType, this.tbScope.Text, formSpecific, del, add);
+                    data = (DataTable)ADReportUtil.ExecuteReport(objType, filterType, this.tbScope.Text, formSpecific.ReportArg, del, add);
 
                     this.Invoke(new EventHandler(delegate(Object o, EventArgs a) { this.dgvData.DataSource = data; }));
                     break;
@@ -81,7 +81,7 @@ namespace FreeADAccountManager
 
                     if (DialogResult.OK != dialogResult) break;
 
-                    data = (DataTable)ADAction.GetFilteredData(objType, filterType, this.tbScope.Text, formArgDur, del, add);
+                    data = (DataTable)ADReportUtil.ExecuteReport(objType, filterType, this.tbScope.Text, formArgDur.ReportArg, del, add);
 
                     this.Invoke(new EventHandler(delegate(Object o, EventArgs a) { this.dgvData.DataSource = data; }));
                     break;
@@ -95,12 +95,12 @@ namespace FreeADAccountManager
 
                     if (DialogResult.OK != dialogResult) break;
 
-                    data = (DataTable)ADAction.GetFilteredData(objType, filterType, this.tbScope.Text, formDel, del, add);
+                    data = (DataTable)ADReportUtil.ExecuteReport(objType, filterType, this.tbScope.Text, formDel.ReportArg, del, add);
 
                     this.Invoke(new EventHandler(delegate(Object o, EventArgs a) { this.dgvData.DataSource = data; }));
                     break;
                 default:
-                    data = (DataTable)ADAction.GetFilteredData(objType, filterType, this.tbScope.Text, del, add);
+                    data = (DataTable)ADReportUtil.ExecuteReport(objType, filterType, this.tbScope.Text, del, add);
 
                     this.Invoke(new EventHandler(delegate(Object o, EventArgs a) { this.dgvData.DataSource = data; }));
                     break;
@@ -117,8 +117,8 @@ namespace FreeADAccountManager
 
             // The operations has been completed, show the result.
             lblResult.Text = dgvData.Rows.Count == 0
-                ? "format_NoMatch"
-                : string.Format("format_HaveGot", dgvData.Rows.Count);
+                ? Msg.format_NoMatch
+                : string.Format(Msg.format_HaveGot, dgvData.Rows.Count);
         }
 
         /// <summary>

@@ -174,7 +174,7 @@ namespace FreeADAccountManager
 
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        static List<string> GetSearchModeOptListFromEnum(int code)
+        internal static List<string> GetSearchModeOptListFromEnum(int code)
         {
             List<string> results = new List<string>();
 

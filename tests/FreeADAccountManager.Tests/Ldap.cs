@@ -1,0 +1,79 @@
+using System;
+using System.Collections.Generic;
+using System.Data;
+using System.Diagnostics;
+using System.Linq;
+using System.Text;
+using System.Windows.Forms;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+namespace FreeADAccountManager.Tests
+{
+    /// <summary>
+    /// Reads the AD stand-in with ldapsearch, beside the program's own code.
+    /// </summary>
+    internal static class Ldap
+    {
+        public const string Domain = "DC=freead,DC=local";
+        public const string Sales = "OU=Sales," + Domain;
+        public const string IT = "OU=IT," + Domain;
+
+        public static string User(string cn) { return "CN=" + cn + "," + Sales; }
+
+        public static List<string> Values(string dn, string attribute)
+        {
+            var psi = new ProcessStartInfo("ldapsearch", string.Format("-x -LLL -o ldif-wrap=no -H ldap://127.0.0.1 -b \"{0}\" -s base \"(objectClass=*)\" {1}", dn, attribute))
+            {
+                RedirectStandardOutput = true,
+                UseShellExecute = false
+            };
+            var process = Process.Start(psi);
+            string output = process.StandardOutput.ReadToEnd();
+            process.WaitForExit();
+            var values = new List<string>();
+            foreach (string line in output.Split('\n'))
+            {
+                if (line.StartsWith(attribute + ":: ", StringComparison.OrdinalIgnoreCase))
+                    values.Add(Encoding.UTF8.GetString(Convert.FromBase64String(line.Substring(attribute.Length + 4))));
+                else if (line.StartsWith(attribute + ": ", StringComparison.OrdinalIgnoreCase))
+                    values.Add(line.Substring(attribute.Length + 2));
+            }
+            return values;
+        }
+
+        public static string Guid(string dn)
+        {
+            var psi = new ProcessStartInfo("ldapsearch", string.Format("-x -LLL -o ldif-wrap=no -H ldap://127.0.0.1 -b \"{0}\" -s base \"(objectClass=*)\" objectGUID", dn))
+            {
+                RedirectStandardOutput = true,
+                UseShellExecute = false
+            };
+            var process = Process.Start(psi);
+            string line = process.StandardOutput.ReadToEnd().Split('\n').First(l => l.StartsWith("objectGUID:: "));
+            process.WaitForExit();
+            return new Guid(Convert.FromBase64String(line.Substring(13))).ToString();
+        }
+
+        /// <summary>
+        /// The common names of the objects in a report's table.
+        /// </summary>
+        public static List<string> Names(DataTable table)
+        {
+            return table.Rows.Cast<DataRow>().Select(r => ((string)r["distinguishedname"]).Split(',')[0].Substring(3)).OrderBy(n => n).ToList();
+        }
+
+        public static DataTable Report(ObjectType objType, AvailableFilters filter, object arg = null)
+        {
+            return arg == null
+                ? ADReportUtil.ExecuteReport(objType, filter, Domain, s => { }, r => { })
+                : ADReportUtil.ExecuteReport(objType, filter, Domain, arg, s => { }, r => { });
+        }
+
+        public static T Find<T>(Form form, string name) where T : Control
+        {
+            return (T)form.Controls.Find(name, true).Single();
+        }
+    }
+}
