@@ -153,7 +153,7 @@ namespace System.DirectoryServices
             var found = Ldap.Search(c, nc, LdapConnection.SCOPE_SUB,
                 "(objectGUID=" + Ldap.EscapeBinary(new Guid(guid).ToByteArray()) + ")", new[] { "1.1" });
             if (found.Count == 0) throw new Exception("There is no such object on the server.");
-            return dn = found[0].DN;
+            return dn = Ldap.AdDn(found[0].DN);
         }
     }
 

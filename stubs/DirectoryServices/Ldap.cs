@@ -44,6 +44,7 @@ namespace System.DirectoryServices
             catch (LdapException e)
             {
                 string msg = e.ResultCode == LdapException.NO_SUCH_OBJECT ? "There is no such object on the server."
+                    : e.ResultCode == LdapException.CONNECT_ERROR ? "The server is not operational. (" + host + ":" + port + ")"
                     : e.resultCodeToString() + " (" + e.ResultCode + ")";
                 if (!string.IsNullOrEmpty(e.LdapErrorMessage)) msg += " " + e.LdapErrorMessage;
                 throw new Exception(msg, e);
@@ -63,6 +64,7 @@ namespace System.DirectoryServices
             {
                 try { list.Add(results.next()); }
                 catch (LdapReferralException) { }
+                catch (LdapException e) when (e.ResultCode == LdapException.SIZE_LIMIT_EXCEEDED) { break; } // as ADSI: what came
             }
             return list;
         }

@@ -7,6 +7,7 @@ set -euo pipefail
 cd "$(dirname "$(readlink -f "$0")")"
 RUN=/tmp/freead-ad
 URI=ldap://127.0.0.1:389/
+answers() { timeout 5 ldapsearch -x -H "$URI" -b "" -s base >/dev/null 2>&1; }
 
 # Stop a slapd this script started before, then Debian's own one.
 stop_pid() {  # pid file
@@ -19,8 +20,8 @@ stop_pid() {  # pid file
 stop_pid "$RUN/slapd.pid"
 service slapd stop >/dev/null 2>&1 || true
 stop_pid /run/slapd/slapd.pid
-if ldapsearch -x -H "$URI" -b "" -s base >/dev/null 2>&1; then
-    echo "start.sh: another LDAP server still answers on $URI; stop it first" >&2
+if answers || { command -v ss >/dev/null && ss -Hltn 'sport = :389' | grep -q .; }; then
+    echo "start.sh: port 389 is still in use (ss -ltnp 'sport = :389'); stop that first" >&2
     exit 1
 fi
 
@@ -38,12 +39,13 @@ for tok in $(grep -o '@[GF]T[-+][0-9]*[dh]@' seed.ldif | sort -u); do
     subst+=(-e "s/$tok/$v/g")
 done
 sed "${subst[@]}" seed.ldif > "$RUN/seed.ldif"
-slapadd -q -f slapd.conf -l "$RUN/seed.ldif"
+slapadd -q -f slapd.conf -l "$RUN/seed.ldif" || { echo "start.sh: slapadd failed" >&2; exit 1; }
 
 # Start and wait (bounded) until it answers.
-slapd -f slapd.conf -h "$URI"
+slapd -f slapd.conf -h "$URI" ||
+    { echo "start.sh: slapd failed to start; try: slapd -d 1 -f $PWD/slapd.conf -h $URI" >&2; exit 1; }
 for _ in $(seq 50); do
-    if ldapsearch -x -H "$URI" -b "" -s base >/dev/null 2>&1; then
+    if answers; then
         echo "start.sh: AD stand-in (slapd, pid $(cat "$RUN/slapd.pid")) answers on $URI"
         exit 0
     fi

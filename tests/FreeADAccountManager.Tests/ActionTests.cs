@@ -1,5 +1,5 @@
+using System;
 using System.Collections.Generic;
-using System.IO;
 using Xunit;
 
 namespace FreeADAccountManager.Tests
@@ -54,8 +54,8 @@ namespace FreeADAccountManager.Tests
         {
             string group = "CN=UD Mail," + Ldap.IT, carol = Ldap.User("Carol Clark"), frank = Ldap.User("Frank Fox");
             Assert.All(Act(ADAction.Join, group, carol, frank).Values, r => Assert.Equal("Joined successfully", r));
-            Assert.Equal(new[] { carol, frank }, Ldap.Values(group, "member"));
-            Assert.Contains(group, Ldap.Values(carol, "memberOf"));
+            Assert.Equal(new[] { carol, frank }, Ldap.Values(group, "member"), StringComparer.OrdinalIgnoreCase);
+            Assert.Contains(group, Ldap.Values(carol, "memberOf"), StringComparer.OrdinalIgnoreCase);
             Assert.All(Act(ADAction.Unjoin, group, carol, frank).Values, r => Assert.Equal("Removed successfully", r));
             Assert.Empty(Ldap.Values(group, "member"));
             Assert.Equal("The user not belongs to the group", Act(ADAction.Unjoin, group, carol)[carol]);

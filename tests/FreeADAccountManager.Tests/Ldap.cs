@@ -36,7 +36,7 @@ namespace FreeADAccountManager.Tests
             foreach (string line in output.Split('\n'))
             {
                 if (line.StartsWith(attribute + ":: ", StringComparison.OrdinalIgnoreCase))
-                    values.Add(Encoding.UTF8.GetString(Convert.FromBase64String(line.Substring(attribute.Length + 4))));
+                    values.Add(Encoding.UTF8.GetString(Convert.FromBase64String(line.Substring(attribute.Length + 3))));
                 else if (line.StartsWith(attribute + ": ", StringComparison.OrdinalIgnoreCase))
                     values.Add(line.Substring(attribute.Length + 2));
             }
