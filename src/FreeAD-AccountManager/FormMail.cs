@@ -119,7 +119,7 @@ namespace FreeADAccountManager
             this.label6.Name = "label6";
             this.label6.Size = new System.Drawing.Size(0x40, 13);
             this.label6.TabIndex = 0x12;
-            this.label6.Text = "Sender";
+            this.label6.Text = "SMTP Port";
             this.tbMail.Location = new System.Drawing.Point(0x7d, 0x4a);
             this.tbMail.Name = "tbMail";
             this.tbMail.Size = new System.Drawing.Size(0x117, 20);
@@ -129,7 +129,7 @@ namespace FreeADAccountManager
             this.label5.Name = "label5";
             this.label5.Size = new System.Drawing.Size(0x47, 13);
             this.label5.TabIndex = 15;
-            this.label5.Text = "SMTP Port";
+            this.label5.Text = "Sender";
             this.label7.AutoSize = true;
             this.label7.Location = new System.Drawing.Point(12, 0x67);
             this.label7.Name = "label7";

@@ -13,6 +13,7 @@ namespace FreeADAccountManager
         private TreeView tvScope;
         private Button btnOK;
         private Button btnCancel;
+        private string selectedScope;
 
         public FormScopePicker()
         {
@@ -24,7 +25,7 @@ namespace FreeADAccountManager
         /// </summary>
         public string SelectedScope
         {
-            get { return tvScope.SelectedNode == null ? null : (string)tvScope.SelectedNode.Tag; }
+            get { return selectedScope; }
         }
 
         private static TreeNode CreateNode(string distinguishedName)
@@ -41,6 +42,11 @@ namespace FreeADAccountManager
             tvScope.Nodes.Add(root);
             tvScope.SelectedNode = root;
             root.Expand();
+        }
+
+        private void tvScope_AfterSelect(object sender, TreeViewEventArgs e)
+        {
+            selectedScope = (string)e.Node.Tag;
         }
 
         private void tvScope_BeforeExpand(object sender, TreeViewCancelEventArgs e)
@@ -62,6 +68,7 @@ namespace FreeADAccountManager
             this.tvScope.Location = new Point(12, 12);
             this.tvScope.Name = "tvScope";
             this.tvScope.Size = new Size(360, 300);
+            this.tvScope.AfterSelect += new TreeViewEventHandler(this.tvScope_AfterSelect);
             this.tvScope.BeforeExpand += new TreeViewCancelEventHandler(this.tvScope_BeforeExpand);
             this.btnOK.DialogResult = DialogResult.OK;
             this.btnOK.Location = new Point(216, 320);

@@ -1,5 +1,7 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
+using System.Windows.Forms;
 using Xunit;
 
 namespace FreeADAccountManager.Tests
@@ -69,6 +71,22 @@ namespace FreeADAccountManager.Tests
             Assert.Equal("Moved successfully", result["CN=Grace Green," + Ldap.IT]);
             Assert.Equal(new[] { "grace" }, Ldap.Values("CN=Grace Green," + staff, "sAMAccountName"));
             Assert.Equal("Moved successfully", Act(ADAction.Move, Ldap.IT, "CN=Grace Green," + staff)["CN=Grace Green," + staff]);
+        }
+
+        [Fact]
+        public void ScopePickerKeepsTheContainerPickedInTheTree()
+        {
+            using (var picker = new FormScopePicker())
+            {
+                picker.Shown += delegate
+                {
+                    var tree = Ldap.Find<TreeView>(picker, "tvScope");
+                    tree.SelectedNode = tree.Nodes[0].Nodes.Cast<TreeNode>().Single(n => n.Text == "OU=Staff");
+                    picker.DialogResult = DialogResult.OK;
+                };
+                Assert.Equal(DialogResult.OK, picker.ShowDialog());
+                Assert.Equal("OU=Staff," + Ldap.Domain, picker.SelectedScope);
+            }
         }
 
         [Fact]
