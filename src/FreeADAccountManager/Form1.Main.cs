@@ -45,7 +45,6 @@ namespace FreeADAccountManager
         private void cbObjType_SelectedIndexChanged(object sender, EventArgs e)
         {
             presentation.ObjType = (ObjectType)cbObjType.SelectedItem;
-            dgvData.DataSource = null;
             filters.Clear();
             cbFilter.Items.Clear();
             foreach (KeyValuePair<AvailableFilters, string> filter in CurrentSettings.GetFilterByCategory((ObjectType)cbObjType.SelectedItem))

@@ -11,6 +11,7 @@ namespace FreeADAccountManager
         {
             EventHandler reConfigureDataGridView = delegate
             {
+                this.dgvData.DataSource = null;
                 this.dgvData.Columns.Clear();
                 foreach (KeyValuePair<string, string> kv in this.presentation.DataGirdViewColumns)
                 {
