@@ -5,9 +5,10 @@ set -euo pipefail
 cd "$(dirname "$0")/.."
 dotnet build tests/FreeADAccountManager.Tests/FreeADAccountManager.Tests.csproj -v q -nologo
 if [ -z "${DISPLAY:-}" ]; then
-  Xvfb :99 -screen 0 1280x1024x24 >/dev/null 2>&1 &
-  export DISPLAY=:99
-  sleep 2
+  rm -f /tmp/freead-display
+  Xvfb -displayfd 3 -screen 0 1280x1024x24 3>/tmp/freead-display >/dev/null 2>&1 &
+  for _ in $(seq 100); do [ -s /tmp/freead-display ] && break; sleep 0.1; done
+  export DISPLAY=":$(cat /tmp/freead-display)"
 fi
 bash stubs/start-services.sh
 packages=$(dotnet nuget locals global-packages --list | sed 's/^global-packages: //')
