@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Windows.Forms;
 using Xunit;
 
 namespace FreeADAccountManager.Tests
@@ -24,6 +25,32 @@ namespace FreeADAccountManager.Tests
             Assert.Equal("(&(objectCategory=User)(displayname=al*)(|(samaccountname=*al*)(samaccountname=al)))", ObjectPickerUtil.GetFilterQueryString(setting, "al"));
             setting.isNeedAnd = true;
             Assert.Equal("(&(objectCategory=User)(displayname=al*)(&(samaccountname=*al*)(samaccountname=al)))", ObjectPickerUtil.GetFilterQueryString(setting, "al"));
+        }
+    
+        [Fact]
+        public void TickingSatisfyAllConditionsIsKeptInTheSettings()
+        {
+            var setting = new ObjTypeSearchSetting { objType = ObjectType.User };
+            using (var control = new UCSearchSettings())
+            {
+                control.LoadSettings(setting);
+                ((CheckBox)control.Controls.Find("cbSatisfyConditions", true)[0]).Checked = true;
+            }
+            Assert.True(setting.isNeedAnd);
+        }
+
+        [Fact]
+        public void SearchAttributeDialogRefusesAnEmptyAttribute()
+        {
+            using (var form = new FormSearchAttribute(true))
+            {
+                form.Show();
+                Ldap.Find<Button>(form, "btnOK").PerformClick();
+                Assert.NotEqual(DialogResult.OK, form.DialogResult);
+                Ldap.Find<TextBox>(form, "tbAttribute").Text = "mail";
+                Ldap.Find<Button>(form, "btnOK").PerformClick();
+                Assert.Equal(DialogResult.OK, form.DialogResult);
+            }
         }
     }
 }
