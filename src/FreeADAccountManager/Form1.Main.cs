@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.DirectoryServices.ActiveDirectory;
 using System.Linq;
 using System.Windows.Forms;
 
@@ -38,7 +37,7 @@ namespace FreeADAccountManager
         private void Form1_Load(object sender, EventArgs e)
         {
             cbObjType.SelectedIndex = 0;
-            tbScope.Text = Domain.GetCurrentDomain().GetDirectoryEntry().Properties["distinguishedName"][0].ToString();
+            tbScope.Text = ObjectPickerUtil.GetDomainDN();
             bgwWeb.RunWorkerAsync();
         }
 

@@ -1,7 +1,6 @@
 using System;
 using System.Data;
 using System.Drawing;
-using System.DirectoryServices.ActiveDirectory;
 using System.Windows.Forms;
 
 namespace FreeADAccountManager
@@ -53,7 +52,7 @@ namespace FreeADAccountManager
 
         private void btnFind_Click(object sender, EventArgs e)
         {
-            string domainDN = Domain.GetCurrentDomain().GetDirectoryEntry().Properties["distinguishedName"][0].ToString();
+            string domainDN = ObjectPickerUtil.GetDomainDN();
             dgvFound.DataSource = ObjectPickerUtil.GetADobjProperties(domainDN, findType, tbKeyword.Text);
         }
 

@@ -1,6 +1,5 @@
 using System;
 using System.Drawing;
-using System.DirectoryServices.ActiveDirectory;
 using System.Windows.Forms;
 
 namespace FreeADAccountManager
@@ -38,7 +37,7 @@ namespace FreeADAccountManager
 
         private void FormScopePicker_Load(object sender, EventArgs e)
         {
-            TreeNode root = CreateNode(Domain.GetCurrentDomain().GetDirectoryEntry().Properties["distinguishedName"][0].ToString());
+            TreeNode root = CreateNode(ObjectPickerUtil.GetDomainDN());
             tvScope.Nodes.Add(root);
             tvScope.SelectedNode = root;
             root.Expand();

@@ -22,7 +22,10 @@ namespace FreeADAccountManager.Tests
 
         public static string User(string cn) { return "CN=" + cn + "," + Sales; }
 
-        public static List<string> Values(string dn, string attribute)
+        /// <summary>
+        /// The LDIF lines ldapsearch prints for one attribute of an entry.
+        /// </summary>
+        private static string[] Lines(string dn, string attribute)
         {
             var psi = new ProcessStartInfo("ldapsearch", string.Format("-x -LLL -o ldif-wrap=no -H ldap://127.0.0.1 -b \"{0}\" -s base \"(objectClass=*)\" {1}", dn, attribute))
             {
@@ -32,8 +35,13 @@ namespace FreeADAccountManager.Tests
             var process = Process.Start(psi);
             string output = process.StandardOutput.ReadToEnd();
             process.WaitForExit();
+            return output.Split('\n');
+        }
+
+        public static List<string> Values(string dn, string attribute)
+        {
             var values = new List<string>();
-            foreach (string line in output.Split('\n'))
+            foreach (string line in Lines(dn, attribute))
             {
                 if (line.StartsWith(attribute + ":: ", StringComparison.OrdinalIgnoreCase))
                     values.Add(Encoding.UTF8.GetString(Convert.FromBase64String(line.Substring(attribute.Length + 3))));
@@ -45,14 +53,7 @@ namespace FreeADAccountManager.Tests
 
         public static string Guid(string dn)
         {
-            var psi = new ProcessStartInfo("ldapsearch", string.Format("-x -LLL -o ldif-wrap=no -H ldap://127.0.0.1 -b \"{0}\" -s base \"(objectClass=*)\" objectGUID", dn))
-            {
-                RedirectStandardOutput = true,
-                UseShellExecute = false
-            };
-            var process = Process.Start(psi);
-            string line = process.StandardOutput.ReadToEnd().Split('\n').First(l => l.StartsWith("objectGUID:: "));
-            process.WaitForExit();
+            string line = Lines(dn, "objectGUID").First(l => l.StartsWith("objectGUID:: "));
             return new Guid(Convert.FromBase64String(line.Substring(13))).ToString();
         }
 

@@ -13,6 +13,14 @@ namespace FreeADAccountManager
 
         public static Dictionary<string, string> ScopesWithConnectedDC = new Dictionary<string, string>();
 
+        /// <summary>
+        /// The distinguished name of the current domain: where scopes and object searches start.
+        /// </summary>
+        public static string GetDomainDN()
+        {
+            return System.DirectoryServices.ActiveDirectory.Domain.GetCurrentDomain().GetDirectoryEntry().Properties["distinguishedName"][0].ToString();
+        }
+
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public static List<string> GetOUAndContainerObjPropertiesFromDN(string distinguishedName)
