@@ -42,12 +42,24 @@ namespace FreeADAccountManager
             HTMLUtil.CreateHTMLFile(filePath, title, theme, data);
             try
             {
-                Process.Start(filePath);
+                OpenInBrowser(filePath);
             }
             catch (System.Exception)
             {
                 // no browser: the file is written all the same
             }
+        }
+
+        /// <summary>
+        /// Opens a page in the desktop's browser. Mono can't hand a document to the desktop's opener, so there xdg-open is started with it.
+        /// </summary>
+        public static Process OpenInBrowser(string filePath)
+        {
+            if (System.Environment.OSVersion.Platform == System.PlatformID.Unix)
+            {
+                return Process.Start("xdg-open", "\"" + filePath + "\"");
+            }
+            return Process.Start(filePath);
         }
     }
 }

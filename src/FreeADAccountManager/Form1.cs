@@ -96,7 +96,7 @@ namespace FreeADAccountManager
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		private void tsmOnlineHelp_Click(object sender, EventArgs e)
 		{
-			Process.Start(ProgInfo.HelpFilePath);
+			HtmlExport.OpenInBrowser(ProgInfo.HelpFilePath);
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]

@@ -1,5 +1,9 @@
+using System;
 using System.Data;
 using System.IO;
+using System.Reflection;
+using System.Threading;
+using System.Windows.Forms;
 using Xunit;
 
 namespace FreeADAccountManager.Tests
@@ -33,6 +37,35 @@ namespace FreeADAccountManager.Tests
             Assert.Contains(HTMLUtil.TableRedStyle, html);
             Assert.Contains("<thead><tr><th>name</th><th>description</th></tr></thead>", html);
             Assert.Contains("<td>says &quot;hi&quot;, &lt;b&gt;twice&lt;/b&gt;</td>", html);
+        }
+
+        [Fact]
+        public void OnlineHelpHandsTheShippedHelpPageToTheDesktopOpener()
+        {
+            string bin = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), "freead-opener")).FullName;
+            string opened = Path.Combine(bin, "opened");
+            File.Delete(opened);
+            File.WriteAllText(Path.Combine(bin, "xdg-open"), "#!/bin/sh\necho \"$1\" > " + opened + "\n");
+            System.Diagnostics.Process.Start("chmod", "+x " + Path.Combine(bin, "xdg-open")).WaitForExit();
+            string path = Environment.GetEnvironmentVariable("PATH");
+            Environment.SetEnvironmentVariable("PATH", bin + ":" + path);
+            try
+            {
+                using (var form = new Form1())
+                {
+                    ((ToolStripMenuItem)typeof(Form1).GetField("tsmOnlineHelp", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(form)).PerformClick();
+                }
+                for (int i = 0; i < 50 && !File.Exists(opened); i++)
+                {
+                    Thread.Sleep(100);
+                }
+                Assert.Equal(ProgInfo.HelpFilePath, File.ReadAllText(opened).Trim());
+                Assert.Contains("Free AD Account Manager", File.ReadAllText(ProgInfo.HelpFilePath));
+            }
+            finally
+            {
+                Environment.SetEnvironmentVariable("PATH", path);
+            }
         }
     }
 }
