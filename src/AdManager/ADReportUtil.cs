@@ -36,7 +36,7 @@ namespace FreeADAccountManager
                     query = string.Format("(objectCategory={0})", objType.ToString());
                     break;
                 case AvailableFilters.Enabled:
-                    query = string.Format("(&(UserAccountControl:1.2.840.113556.1.4.803:=0)(objectCategory={0}))", objType.ToString());
+                    query = string.Format("(&(!(UserAccountControl:1.2.840.113556.1.4.803:=2))(objectCategory={0}))", objType.ToString());
                     break;
                 case AvailableFilters.Disabled:
                     query = string.Format("(&(UserAccountControl:1.2.840.113556.1.4.803:=2)(objectCategory={0}))", objType.ToString());
@@ -54,7 +54,7 @@ namespace FreeADAccountManager
                     query = "(&(pwdLastSet=0)(!(userAccountControl:1.2.840.113556.1.4.803:=65536))(!(UserAccountControl:1.2.840.113556.1.4.803:=2)))";
                     break;
                 case AvailableFilters.AccountExpired:
-                    query = "(&(accountExpires>=1)(!(accountExpires=0))(!(accountExpires=9223372036854775807)))";
+                    query = string.Format("(&(accountExpires>=1)(accountExpires<={0})(!(accountExpires=0))(!(accountExpires=9223372036854775807)))", DateTime.Now.ToFileTime());
                     break;
                 case AvailableFilters.WithoutManager:
                     if (objType == ObjectType.User || objType == ObjectType.Contact)
@@ -81,10 +81,10 @@ namespace FreeADAccountManager
                     query = string.Format("(&(objectCategory=person)(userAccountControl:1.2.840.113556.1.4.803:={0}))", 65536);
                     break;
                 case AvailableFilters.PasswordToChangeNextTime:
-                    query = "(&(!(objectClass=computer))(objectCategory=person)(|(lockoutTime>=1)(userAccountControl:1.2.840.113556.1.4.803:=8388608)))";
+                    query = "(&(!(objectClass=computer))(objectCategory=person)(|(pwdLastSet=0)(userAccountControl:1.2.840.113556.1.4.803:=8388608)))";
                     break;
                 case AvailableFilters.SecurityGroups:
-                    query = "(&(objectCategory=group)(|(groupType:1.2.840.113556.1.4.803:=2147483653)(groupType:1.2.840.113556.1.4.803:=-2147483640)(groupType:1.2.840.113556.1.4.803:=-2147483643)(groupType:1.2.840.113556.1.4.803:=-2147483646)))";
+                    query = "(&(objectCategory=group)(|(groupType:1.2.840.113556.1.4.803:=2147483653)(groupType:1.2.840.113556.1.4.803:=-2147483640)(groupType:1.2.840.113556.1.4.803:=-2147483643)(groupType:1.2.840.113556.1.4.803:=-2147483646)(groupType:1.2.840.113556.1.4.803:=-2147483644)))";
                     break;
                 case AvailableFilters.DistributionGroups:
                     query = "(&(objectCategory=group)(!(groupType:1.2.840.113556.1.4.803:=2147483648)))";
@@ -157,15 +157,18 @@ namespace FreeADAccountManager
                 {
                     DirectoryEntry rootDse = new DirectoryEntry("LDAP://RootDSE");
                     var domainFunctionality = int.Parse(rootDse.Properties["domainFunctionality"][0].ToString());
+                    rootDse.Close();
                     int days = (int)args;
 
                     DirectoryEntry objDirEntry = Domain.GetCurrentDomain().GetDirectoryEntry();
                     DirectorySearcher domainSearcher = new DirectorySearcher(objDirEntry, "(objectClass=*)", null, SearchScope.Base);
 
-                    // Use 42 days when the domain doesn't expose its maximum password age.
-                    double menDays = 42d;
+                    // Use 42 days (negative, as the domain stores its maximum password age) when the domain doesn't expose it.
+                    double menDays = -42d;
 
                     SearchResult domainResult = domainSearcher.FindOne();
+                    domainSearcher.Dispose();
+                    objDirEntry.Close();
                     if (domainResult.Properties.Contains("maxPwdAge"))
                     {
                         var maxPwdAge = TimeSpan.FromTicks((long)domainResult.Properties["maxPwdAge"][0]);
@@ -387,6 +390,7 @@ namespace FreeADAccountManager
         private static string GetGeneralizedTimeStr(DateTime date)
         {
             var res = string.Empty;
+            date = date.ToUniversalTime();
 
             res += date.Year.ToString();
             // Add prefix 0 between the range of [0, 9]
@@ -406,8 +410,8 @@ namespace FreeADAccountManager
                 hour.ToString() : "0" + hour.ToString();
             res = string.Concat(res, formerHour);
 
-            res += "00";
-            res += "00";
+            res += date.Minute.ToString("00");
+            res += date.Second.ToString("00");
 
             return res;
         }
@@ -478,6 +482,7 @@ namespace FreeADAccountManager
                     progress(string.Format("{0} of {1} objects processed...{2}Last: {3}", i, count, Environment.NewLine, searchEntry.Path));
                     ++i;
                 }
+                searchResults.Dispose();
             }
             finally
             {
@@ -485,6 +490,7 @@ namespace FreeADAccountManager
                 {
                     directorySearcher.Dispose();
                 }
+                root.Dispose();
             }
             return dataTable;
         }
@@ -531,11 +537,13 @@ namespace FreeADAccountManager
                         case "objectsid":
                             str = new SecurityIdentifier(properties[(string)attribute][0] as byte[], 0).ToString();
                             break;
+                        case "whenchanged":
+                        case "whencreated":
+                            str = ((DateTime)properties[(string)attribute][0]).ToLocalTime().ToString(CultureInfo.InvariantCulture);
+                            break;
                         case "pwdlastset":
                         case "badpasswordtime":
                         case "accountexpires":
-                        case "whenchanged":
-                        case "whencreated":
                             {
                                 var fileTime = (long)properties[(string)attribute][0];
                                 str = DateTime.FromFileTime(fileTime).ToString(CultureInfo.InvariantCulture);

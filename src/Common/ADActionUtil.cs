@@ -92,6 +92,7 @@ namespace FreeADAccountManager
                     }
                     data[data.ElementAt(i).Key] = result;
                 }
+                target.Close();
             }
         }
 
@@ -122,7 +123,9 @@ namespace FreeADAccountManager
                         result = ex.Message;
                     }
                     data[data.ElementAt(i).Key] = result;
+                    user.Close();
                 }
+                destOU.Close();
             }
         }
 
@@ -163,6 +166,7 @@ namespace FreeADAccountManager
                     catch (Exception ex)
                     {
                         result = ex.Message;
+                        user.Close();
                     }
                     data[data.ElementAt(i).Key] = result;
                 }
@@ -194,6 +198,7 @@ namespace FreeADAccountManager
                     catch (Exception ex)
                     {
                         result = ex.Message;
+                        user.Close();
                     }
                     data[data.ElementAt(i).Key] = result;
                 }
@@ -224,6 +229,7 @@ namespace FreeADAccountManager
                     catch (Exception ex)
                     {
                         result = ex.Message;
+                        user.Close();
                     }
                     data[data.ElementAt(i).Key] = result;
                 }
@@ -264,6 +270,7 @@ namespace FreeADAccountManager
                     catch (Exception ex)
                     {
                         result = ex.Message;
+                        user.Close();
                     }
                     data[data.ElementAt(i).Key] = result;
                 }

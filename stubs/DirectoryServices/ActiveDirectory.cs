@@ -14,7 +14,7 @@ namespace System.DirectoryServices.ActiveDirectory
         public ActiveDirectoryObjectNotFoundException(string message) : base(message) { }
     }
 
-    public class Domain
+    public class Domain : IDisposable
     {
         readonly string namingContext;
 
@@ -34,9 +34,13 @@ namespace System.DirectoryServices.ActiveDirectory
         {
             return new DirectoryEntry("LDAP://" + namingContext);
         }
+
+        public void Dispose()
+        {
+        }
     }
 
-    public class ActiveDirectorySchema
+    public class ActiveDirectorySchema : IDisposable
     {
         readonly Ldap.Schema schema;
 
@@ -69,9 +73,13 @@ namespace System.DirectoryServices.ActiveDirectory
             }
             return new ActiveDirectorySchemaClass(must, may);
         }
+
+        public void Dispose()
+        {
+        }
     }
 
-    public class ActiveDirectorySchemaClass
+    public class ActiveDirectorySchemaClass : IDisposable
     {
         internal ActiveDirectorySchemaClass(IList<string> mandatory, IList<string> optional)
         {
@@ -81,5 +89,9 @@ namespace System.DirectoryServices.ActiveDirectory
 
         public ReadOnlyCollection<string> MandatoryProperties { get; private set; }
         public ReadOnlyCollection<string> OptionalProperties { get; private set; }
+
+        public void Dispose()
+        {
+        }
     }
 }

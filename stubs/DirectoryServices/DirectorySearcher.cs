@@ -79,7 +79,7 @@ namespace System.DirectoryServices
         }
     }
 
-    public class SearchResultCollection : IEnumerable
+    public class SearchResultCollection : IEnumerable, IDisposable
     {
         internal readonly List<SearchResult> List = new List<SearchResult>();
 
@@ -96,6 +96,10 @@ namespace System.DirectoryServices
         public IEnumerator GetEnumerator()
         {
             return List.GetEnumerator();
+        }
+
+        public void Dispose()
+        {
         }
     }
 

@@ -51,6 +51,15 @@ namespace FreeADAccountManager.Tests
             return values;
         }
 
+        public static void Set(string dn, string attribute, string value)
+        {
+            var process = Process.Start(new ProcessStartInfo("ldapmodify", "-x -H ldap://127.0.0.1") { RedirectStandardInput = true, RedirectStandardOutput = true, UseShellExecute = false });
+            process.StandardInput.Write(string.Format("dn: {0}\nchangetype: modify\nreplace: {1}\n{1}: {2}\n", dn, attribute, value));
+            process.StandardInput.Close();
+            process.StandardOutput.ReadToEnd();
+            process.WaitForExit();
+        }
+
         public static string Guid(string dn)
         {
             string line = Lines(dn, "objectGUID").First(l => l.StartsWith("objectGUID:: "));

@@ -1,4 +1,6 @@
+using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Reflection;
 using System.Windows.Forms;
 using ADAccountManager;
@@ -18,12 +20,41 @@ namespace FreeADAccountManager.Tests
             Assert.Equal(new[] { "displayname", "objectclass", "samaccountname", "distinguishedname" }, new[] { all.Columns[0].ColumnName, all.Columns[1].ColumnName, all.Columns[2].ColumnName, all.Columns[3].ColumnName });
             Assert.Equal(new[] { "Carol Clark" }, Ldap.Names(Ldap.Report(ObjectType.User, AvailableFilters.Disabled)));
             Assert.Equal(new[] { "WS02" }, Ldap.Names(Ldap.Report(ObjectType.Computer, AvailableFilters.Disabled)));
+            var enabled = Ldap.Names(Ldap.Report(ObjectType.User, AvailableFilters.Enabled));
+            Assert.Contains("Alice Adams", enabled);
+            Assert.DoesNotContain("Carol Clark", enabled);
+        }
+
+        [Fact]
+        public void PasswordAndAccountFiltersFindOnlyUsersInThatState()
+        {
+            Ldap.Set(Ldap.User("Erin Evans"), "pwdLastSet", "0");
+            Ldap.Set(Ldap.User("Dave Davis"), "lockoutTime", DateTime.Now.ToFileTime().ToString());
+            Assert.Equal(new[] { "Erin Evans" }, Ldap.Names(Ldap.Report(ObjectType.User, AvailableFilters.PasswordToChangeNextTime)));
+            Assert.Empty(Ldap.Report(ObjectType.User, AvailableFilters.AccountExpired).Rows);
+        }
+
+        [Fact]
+        public void TimeColumnsShowTheirDates()
+        {
+            var columns = CurrentSettings.SearchConfig.searchPars[ObjectType.User].propColList;
+            columns["whencreated"] = "Created";
+            try
+            {
+                var grace = Ldap.Report(ObjectType.User, AvailableFilters.CreatedInLastXDays, new object[] { DateTime.Now.AddDays(-5), DateTime.Now }).Rows[0];
+                Assert.InRange(DateTime.Parse((string)grace["whencreated"], CultureInfo.InvariantCulture), DateTime.Now.AddDays(-5), DateTime.Now);
+            }
+            finally
+            {
+                columns.Remove("whencreated");
+            }
         }
 
         [Fact]
         public void BitwiseGroupTypeFilterFindsGlobalSecurityGroups()
         {
             Assert.Equal(new[] { "Empty Group", "GG Sales", "Managed Group" }, Ldap.Names(Ldap.Report(ObjectType.Group, AvailableFilters.GlobalSecurityGroups)));
+            Assert.Contains("DL Files", Ldap.Names(Ldap.Report(ObjectType.Group, AvailableFilters.SecurityGroups)));
         }
 
         [Fact]

@@ -24,6 +24,9 @@ namespace FreeADAccountManager.Tests
             ServiceHelpUtil.ApplyComputerChanges(new Dictionary<string, string> { { "description", "Ghost" } }, "NOPE", Ldap.Domain);
             Assert.Equal(new[] { "Kiosk" }, Ldap.Values("CN=WS01," + computers, "description"));
             Assert.Equal(new[] { "Windows Server 2022" }, Ldap.Values("CN=SRV01," + computers, "operatingSystem"));
+            ServiceHelpUtil.ApplyComputerChanges(new Dictionary<string, string> { { "memberOf", "CN=DL Print,OU=IT," + Ldap.Domain } }, "WS02", Ldap.Domain);
+            Assert.Contains("CN=WS02," + computers, Ldap.Values("CN=DL Print,OU=IT," + Ldap.Domain, "member"), StringComparer.OrdinalIgnoreCase);
+            Assert.ThrowsAny<Exception>(() => ServiceHelpUtil.ApplyComputerChanges(new Dictionary<string, string> { { "noSuchAttribute", "x" } }, "WS01", Ldap.Domain));
         }
 
         [Fact]

@@ -41,6 +41,7 @@ namespace FreeADAccountManager
                     }  
 
                     resultList.Add(resultStr);
+                    newDirEntry.Close();
                 }
                 catch
                 {
@@ -79,8 +80,7 @@ namespace FreeADAccountManager
 
             string ldapPath = string.Format("LDAP://{0}", managedScope);
 
-            DirectoryEntry entry = new DirectoryEntry(ldapPath);
-
+            using (DirectoryEntry entry = new DirectoryEntry(ldapPath))
             using (DirectorySearcher deSearch = new DirectorySearcher(entry, sFilter))
             {
                 deSearch.CacheResults = false;
@@ -108,19 +108,19 @@ namespace FreeADAccountManager
                                     {
                                         string adGroupsStr = groups[i];
 
-                                        string groupParam = string.Format("LDAP://{0}/", adGroupsStr);
+                                        string groupParam = string.Format("LDAP://{0}", adGroupsStr);
 
                                         DirectoryEntry groupEntry = new DirectoryEntry(groupParam);
 
-                                        if (!groupEntry.Properties.Contains(aChangedEntry.Key))
+                                        if (!groupEntry.Properties.Contains("member"))
                                         {
                                             //add new att directly
-                                            userEntry.Properties[aChangedEntry.Key].Value = (string)userEntry.Properties["distinguishedName"][0];
+                                            groupEntry.Properties["member"].Value = (string)userEntry.Properties["distinguishedName"][0];
                                         }
                                         else
                                         {
                                             //append a att.
-                                            userEntry.Properties[aChangedEntry.Key].Add((string)userEntry.Properties["distinguishedName"][0]);
+                                            groupEntry.Properties["member"].Add((string)userEntry.Properties["distinguishedName"][0]);
                                         }
 
                                         groupEntry.CommitChanges();
@@ -143,10 +143,12 @@ namespace FreeADAccountManager
                         }
 
                         userEntry.CommitChanges();
+                        userEntry.Close();
                     }
                     catch (Exception ex)
                     {
                         string errorMessage = ex.Message;
+                        throw;
                     }
 
                 }
@@ -175,6 +177,9 @@ namespace FreeADAccountManager
                     allTypeAttributes.Add(attribute.ToString().ToLower());
                 }
             }
+
+            schemaClass.Dispose();
+            schema.Dispose();
 
             return allTypeAttributes;
         }

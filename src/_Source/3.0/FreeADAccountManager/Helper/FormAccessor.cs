@@ -18,7 +18,11 @@ namespace FreeADAccountManager
         /// </summary>
         public static string GetDomainDN()
         {
-            return System.DirectoryServices.ActiveDirectory.Domain.GetCurrentDomain().GetDirectoryEntry().Properties["distinguishedName"][0].ToString();
+            using (var domain = System.DirectoryServices.ActiveDirectory.Domain.GetCurrentDomain())
+            using (var entry = domain.GetDirectoryEntry())
+            {
+                return entry.Properties["distinguishedName"][0].ToString();
+            }
         }
 
 
@@ -36,10 +40,14 @@ namespace FreeADAccountManager
                 DirectorySearcher searcher = new DirectorySearcher(entry);
                 searcher.Filter = "(objectclass=top)";
                 searcher.SearchScope = SearchScope.OneLevel;
-                foreach (SearchResult sr in searcher.FindAll())
+                SearchResultCollection found = searcher.FindAll();
+                foreach (SearchResult sr in found)
                 {
                     results.Add(sr.Properties["distinguishedName"][0].ToString());
                 }
+                found.Dispose();
+                searcher.Dispose();
+                entry.Dispose();
             }
             catch (Exception ex)
             {
@@ -82,7 +90,8 @@ namespace FreeADAccountManager
                     searcher.Filter = ObjectPickerUtil.GetFilterQueryString(searchPars[objectType], keyword);
                     searcher.SearchScope = SearchScope.Subtree;
 
-                    foreach (SearchResult oResult in searcher.FindAll())
+                    SearchResultCollection found = searcher.FindAll();
+                    foreach (SearchResult oResult in found)
                     {
                         List<string> item = new List<string>();
 
@@ -109,6 +118,8 @@ namespace FreeADAccountManager
 
                         returnResults.Rows.Add(item.ToArray());
                     }
+                    found.Dispose();
+                    searcher.Dispose();
                 }
             }
             catch (Exception ex)
