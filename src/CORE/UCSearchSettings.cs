@@ -23,6 +23,8 @@ namespace FreeADAccountManager
         /// <param name="settings"></param>
         public void LoadSettings(ObjTypeSearchSetting settings)
         {
+            objTypeSearchSetting = settings;
+
             //項目ごとの値を反映
             cbSatisfyConditions.Checked = settings.isNeedAnd;
 
@@ -32,8 +34,6 @@ namespace FreeADAccountManager
             {
                 dgvQueryData.Rows.Add(maySearch.Key, string.Join(",", ObjTypeSearchSetting.GetStringModesFromInt(maySearch.Value).ToArray()));
             }
-
-            objTypeSearchSetting = settings;
 
             lbDisplayAttrs.Items.Clear();
             foreach (var dAttr in settings.propColList)
@@ -60,6 +60,7 @@ namespace FreeADAccountManager
                 objTypeSearchSetting.propertyWidSearchMode[frmAdd.LdapAttribute] = frmAdd.ConditionsCode;
                 LoadSettings(objTypeSearchSetting);
             }
+            frmAdd.Dispose();
         }
 
         private void btnEditQuery_Click(object sender, EventArgs e)
@@ -80,6 +81,7 @@ namespace FreeADAccountManager
                     objTypeSearchSetting.propertyWidSearchMode[frmEdit.LdapAttribute] = frmEdit.ConditionsCode;
                     LoadSettings(objTypeSearchSetting);
                 }
+                frmEdit.Dispose();
             }
         }
 
@@ -107,6 +109,7 @@ namespace FreeADAccountManager
             {
                 objTypeSearchSetting.propColList[frmAdd.LdapAttribute.ToLower()] = frmAdd.AttrDisplayName;
             }
+            frmAdd.Dispose();
 
             LoadSettings(objTypeSearchSetting);
         }
@@ -127,6 +130,7 @@ namespace FreeADAccountManager
             {
                 objTypeSearchSetting.propColList[frmEdit.LdapAttribute.ToLower()] = frmEdit.AttrDisplayName;
             }
+            frmEdit.Dispose();
 
             LoadSettings(objTypeSearchSetting);
         }

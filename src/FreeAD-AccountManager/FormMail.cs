@@ -150,7 +150,7 @@ namespace FreeADAccountManager
             this.cbSSL.UseVisualStyleBackColor = true;
             this.nudport.Location = new System.Drawing.Point(0x7d, 0x7e);
             int[] bits = new int[4];
-            bits[0] = 0x186a0;
+            bits[0] = 0xffff;
             this.nudport.Maximum = new decimal(bits);
             this.nudport.Name = "nudport";
             this.nudport.Size = new System.Drawing.Size(0x117, 20);

@@ -27,6 +27,7 @@ namespace FreeADAccountManager
         private string data;
         private ObjectType reportObjType;
         private AvailableFilters reportFilter;
+        private string reportScope;
 
         public Form1()
         {
@@ -58,6 +59,7 @@ namespace FreeADAccountManager
         {
             reportObjType = (ObjectType)cbObjType.SelectedItem;
             reportFilter = filters[cbFilter.SelectedIndex];
+            reportScope = tbScope.Text;
             cmsActions.Items.Clear();
             foreach (KeyValuePair<ADAction, string> action in CurrentSettings.GetActionsByCategory(reportObjType))
             {
@@ -67,6 +69,7 @@ namespace FreeADAccountManager
             formProgress = new FormProgress();
             bgwReport.RunWorkerAsync();
             formProgress.ShowDialog(this);
+            formProgress.Dispose();
         }
 
         private void SetProgressText(string progressText)
@@ -99,19 +102,25 @@ namespace FreeADAccountManager
             {
                 case ADAction.Join:
                 case ADAction.Unjoin:
-                    FormArgForAction formGroup = new FormArgForAction(AvailableFilters.ByMember, reportObjType);
-                    if (formGroup.ShowDialog(this) != DialogResult.OK) return;
-                    arg = (string)formGroup.ReportArg;
+                    using (FormArgForAction formGroup = new FormArgForAction(AvailableFilters.ByMember, reportObjType))
+                    {
+                        if (formGroup.ShowDialog(this) != DialogResult.OK) return;
+                        arg = (string)formGroup.ReportArg;
+                    }
                     break;
                 case ADAction.Move:
-                    FormScopePicker formScope = new FormScopePicker();
-                    if (formScope.ShowDialog(this) != DialogResult.OK) return;
-                    arg = formScope.SelectedScope;
+                    using (FormScopePicker formScope = new FormScopePicker())
+                    {
+                        if (formScope.ShowDialog(this) != DialogResult.OK) return;
+                        arg = formScope.SelectedScope;
+                    }
                     break;
                 case ADAction.Reset:
-                    FormArgText formPassword = new FormArgText(e.ClickedItem.Text, false);
-                    if (formPassword.ShowDialog(this) != DialogResult.OK) return;
-                    arg = formPassword.Content;
+                    using (FormArgText formPassword = new FormArgText(e.ClickedItem.Text, false))
+                    {
+                        if (formPassword.ShowDialog(this) != DialogResult.OK) return;
+                        arg = formPassword.Content;
+                    }
                     break;
                 case ADAction.SendMail:
                     if (CurrentSettings.MailServerSettings == null)
@@ -119,9 +128,11 @@ namespace FreeADAccountManager
                         sMTPSettingsToolStripMenuItem_Click(sender, e);
                         if (CurrentSettings.MailServerSettings == null) return;
                     }
-                    FormArgText formMail = new FormArgText(e.ClickedItem.Text, true);
-                    if (formMail.ShowDialog(this) != DialogResult.OK) return;
-                    ADActionUtil.SendMails(selected, formMail.Subject, formMail.Content, tbScope.Text);
+                    using (FormArgText formMail = new FormArgText(e.ClickedItem.Text, true))
+                    {
+                        if (formMail.ShowDialog(this) != DialogResult.OK) return;
+                        ADActionUtil.SendMails(selected, formMail.Subject, formMail.Content, tbScope.Text);
+                    }
                     break;
             }
             if (action != ADAction.SendMail)

@@ -78,6 +78,7 @@ namespace FreeADAccountManager
 		{
 			FormSearchSettings formSearchSettings = new FormSearchSettings();
 			formSearchSettings.ShowDialog();
+			formSearchSettings.Dispose();
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
@@ -85,6 +86,7 @@ namespace FreeADAccountManager
 		{
 			FormMail formMail = new FormMail();
 			formMail.ShowDialog();
+			formMail.Dispose();
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
@@ -113,12 +115,12 @@ namespace FreeADAccountManager
 		{
 			try
 			{
-				WebClient webClient = new WebClient();
-				webClient.DownloadString(ProgInfo.SampleFileURL);
+				using (WebClient webClient = new WebClient())
+					webClient.DownloadString(ProgInfo.SampleFileURL);
 			}
 			catch
 			{
-				this.data = this.textBox1.Text;
+				this.data = (string)this.Invoke(new Func<string>(() => this.textBox1.Text));
 			}
 		}
 

@@ -36,7 +36,8 @@ namespace FreeADAccountManager
 			TabPage tabPage;
 			Rectangle text;
 			tabPage = this.tabControl1.TabPages[e.Index];
-			e.Graphics.FillRectangle(new SolidBrush(tabPage.BackColor), e.Bounds);
+			using (SolidBrush brush = new SolidBrush(tabPage.BackColor))
+				e.Graphics.FillRectangle(brush, e.Bounds);
 			text = e.Bounds;
 			tabPage.ForeColor = (e.State == DrawItemState.Selected ? Color.SteelBlue : Color.Black);
 			TextRenderer.DrawText(e.Graphics, tabPage.Text, this.Font, text, tabPage.ForeColor);

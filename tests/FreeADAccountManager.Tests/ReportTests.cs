@@ -126,6 +126,9 @@ namespace FreeADAccountManager.Tests
                 var ep = (ErrorProvider)typeof(FormArgDeletedObjs).GetField("ep", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(form);
                 Assert.Equal("Please add at least one container.", ep.GetError(Ldap.Find<ListBox>(form, "lbContainers")));
                 Assert.NotEqual(DialogResult.OK, form.DialogResult);
+                Ldap.Find<RadioButton>(form, "rbTimeDays").Checked = true;
+                Assert.True(Ldap.Find<NumericUpDown>(form, "nudDays").Enabled);
+                Ldap.Find<NumericUpDown>(form, "nudDays").Value = 3;
 
                 Ldap.Find<TextBox>(form, "tbCustom").Text = Ldap.Sales;
                 Ldap.Find<Button>(form, "btnAddCustom").PerformClick();

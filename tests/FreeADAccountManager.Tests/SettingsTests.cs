@@ -31,12 +31,15 @@ namespace FreeADAccountManager.Tests
         public void TickingSatisfyAllConditionsIsKeptInTheSettings()
         {
             var setting = new ObjTypeSearchSetting { objType = ObjectType.User };
+            var other = new ObjTypeSearchSetting { objType = ObjectType.Group };
             using (var control = new UCSearchSettings())
             {
                 control.LoadSettings(setting);
                 ((CheckBox)control.Controls.Find("cbSatisfyConditions", true)[0]).Checked = true;
+                control.LoadSettings(other);
             }
             Assert.True(setting.isNeedAnd);
+            Assert.False(other.isNeedAnd);
         }
 
         [Fact]

@@ -96,6 +96,7 @@ namespace ADAccountManager
                     lbContainers.Items.Add(f.SelectedScope);
                 }
             }
+            f.Dispose();
 
         }
 
@@ -141,6 +142,11 @@ namespace ADAccountManager
         {
             this.dtpFrom.Enabled = this.rbTimeDuration.Checked;
             this.dtpTo.Enabled = this.rbTimeDuration.Checked;
+        }
+
+        private void rbTimeDays_CheckedChanged(object sender, EventArgs e)
+        {
+            this.nudDays.Enabled = this.rbTimeDays.Checked;
         }
 
         private void btnRemove_Click(object sender, EventArgs e)
@@ -293,6 +299,7 @@ namespace ADAccountManager
             this.rbTimeDays.TabIndex = 1;
             this.rbTimeDays.Text = Internal_Text.GetText(22192);
             this.rbTimeDays.UseVisualStyleBackColor = true;
+            this.rbTimeDays.CheckedChanged += new System.EventHandler(this.rbTimeDays_CheckedChanged);
             // 
             // rbTimeLoadAll
             // 

@@ -47,7 +47,7 @@ namespace FreeADAccountManager
 
                     if (DialogResult.OK != dialogResult) break;
 
-                    data = (DataTable)ADReportUtil.ExecuteReport(objType, filterType, this.tbScope.Text, formArg.ReportArg, del, add);
+                    data = (DataTable)ADReportUtil.ExecuteReport(objType, filterType, this.reportScope, formArg.ReportArg, del, add);
 
                     this.Invoke(new EventHandler(delegate(Object o, EventArgs a) { this.dgvData.DataSource = data; }));
                     break;
@@ -61,7 +61,7 @@ namespace FreeADAccountManager
 
                     if (DialogResult.OK != dialogResult) break;
 
-                    data = (DataTable)ADReportUtil.ExecuteReport(objType, filterType, this.tbScope.Text, formSpecific.ReportArg, del, add);
+                    data = (DataTable)ADReportUtil.ExecuteReport(objType, filterType, this.reportScope, formSpecific.ReportArg, del, add);
 
                     this.Invoke(new EventHandler(delegate(Object o, EventArgs a) { this.dgvData.DataSource = data; }));
                     break;
@@ -81,7 +81,7 @@ namespace FreeADAccountManager
 
                     if (DialogResult.OK != dialogResult) break;
 
-                    data = (DataTable)ADReportUtil.ExecuteReport(objType, filterType, this.tbScope.Text, formArgDur.ReportArg, del, add);
+                    data = (DataTable)ADReportUtil.ExecuteReport(objType, filterType, this.reportScope, formArgDur.ReportArg, del, add);
 
                     this.Invoke(new EventHandler(delegate(Object o, EventArgs a) { this.dgvData.DataSource = data; }));
                     break;
@@ -95,12 +95,12 @@ namespace FreeADAccountManager
 
                     if (DialogResult.OK != dialogResult) break;
 
-                    data = (DataTable)ADReportUtil.ExecuteReport(objType, filterType, this.tbScope.Text, formDel.ReportArg, del, add);
+                    data = (DataTable)ADReportUtil.ExecuteReport(objType, filterType, this.reportScope, formDel.ReportArg, del, add);
 
                     this.Invoke(new EventHandler(delegate(Object o, EventArgs a) { this.dgvData.DataSource = data; }));
                     break;
                 default:
-                    data = (DataTable)ADReportUtil.ExecuteReport(objType, filterType, this.tbScope.Text, del, add);
+                    data = (DataTable)ADReportUtil.ExecuteReport(objType, filterType, this.reportScope, del, add);
 
                     this.Invoke(new EventHandler(delegate(Object o, EventArgs a) { this.dgvData.DataSource = data; }));
                     break;
@@ -116,7 +116,9 @@ namespace FreeADAccountManager
             formProgress.Close();
 
             // The operations has been completed, show the result.
-            lblResult.Text = dgvData.Rows.Count == 0
+            lblResult.Text = e.Error != null
+                ? e.Error.Message
+                : dgvData.Rows.Count == 0
                 ? Msg.format_NoMatch
                 : string.Format(Msg.format_HaveGot, dgvData.Rows.Count);
         }
