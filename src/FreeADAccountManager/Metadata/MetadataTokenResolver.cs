@@ -4,12 +4,16 @@ using System.Runtime.CompilerServices;
 
 namespace FreeADAccountManager.Metadata
 {
-    internal partial class MetadataTokenResolver
+    internal class MetadataTokenResolver
     {
         [MethodImpl(MethodImplOptions.NoInlining)]
         public MetadataTokenResolver()
         {
-            VNM9qOt324Ns2r4Nds6(this);
+            InitializeInstance(this);
+        }
+
+        private static void InitializeInstance(object instance)
+        {
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]

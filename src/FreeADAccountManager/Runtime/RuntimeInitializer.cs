@@ -2,7 +2,7 @@ using System.Runtime.CompilerServices;
 
 namespace FreeADAccountManager.Runtime
 {
-    internal partial class RuntimeInitializer
+    internal class RuntimeInitializer
     {
         [MethodImpl(MethodImplOptions.NoInlining)]
         internal static void Initialize()
@@ -14,7 +14,11 @@ namespace FreeADAccountManager.Runtime
         [MethodImpl(MethodImplOptions.NoInlining)]
         public RuntimeInitializer()
         {
-            fQFqR2thGEBlEe6cmXt(this);
+            InitializeInstance(this);
+        }
+
+        private static void InitializeInstance(object instance)
+        {
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
