@@ -4,14 +4,12 @@ using System.ComponentModel;
 using System.Data;
 using System.Diagnostics;
 using System.Net;
-using System.Runtime.CompilerServices;
 using System.Windows.Forms;
 
 namespace FreeADAccountManager
 {
 	public partial class Form1 : FormBase
 	{
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		private void ExportCSV()
 		{
 			MessageBox.Show(Msg.Txt_MsgExportError, Const.AppTitle, MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
@@ -42,7 +40,6 @@ namespace FreeADAccountManager
 			CsvExport.ExportToFile(saveFileDialog.FileName, dataTable);
 		}
 
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		private void ExportHtml()
 		{
 			MessageBox.Show(Msg.Txt_MsgExportError, Const.AppTitle, MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
@@ -73,7 +70,6 @@ namespace FreeADAccountManager
 			HtmlExport.ExportToBrowser(saveFileDialog.FileName, "Account", HtmlTheme.Blue, dataTable);
 		}
 
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		private void searchSettingsToolStripMenuItem_Click(object sender, EventArgs e)
 		{
 			FormSearchSettings formSearchSettings = new FormSearchSettings();
@@ -81,7 +77,6 @@ namespace FreeADAccountManager
 			formSearchSettings.Dispose();
 		}
 
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		private void sMTPSettingsToolStripMenuItem_Click(object sender, EventArgs e)
 		{
 			FormMail formMail = new FormMail();
@@ -89,19 +84,16 @@ namespace FreeADAccountManager
 			formMail.Dispose();
 		}
 
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		private void menuHtml_Click(object sender, EventArgs e)
 		{
 			this.ExportHtml();
 		}
 
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		private void tsmOnlineHelp_Click(object sender, EventArgs e)
 		{
 			HtmlExport.OpenInBrowser(ProgInfo.HelpFilePath);
 		}
 
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		private void dgvData_CellMouseClick(object sender, DataGridViewCellMouseEventArgs e)
 		{
 			if (this.dgvData.Rows.Count > 0 && e.Button == MouseButtons.Right)
@@ -110,7 +102,6 @@ namespace FreeADAccountManager
 			}
 		}
 
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		private void LoadWebContent()
 		{
 			try
@@ -124,24 +115,20 @@ namespace FreeADAccountManager
 			}
 		}
 
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		private void webBrowser1_DocumentCompleted(object sender, WebBrowserDocumentCompletedEventArgs e)
 		{
 			Console.WriteLine("Loaded: " + e.Url.ToString());
 		}
 
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		private void webBrowser1_ProgressChanged(object sender, WebBrowserProgressChangedEventArgs e)
 		{
 		}
 
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		private void bgwWeb_DoWork(object sender, DoWorkEventArgs e)
 		{
 			this.LoadWebContent();
 		}
 
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		private void bgwWeb_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
 		{
 			if (string.IsNullOrEmpty(this.data))

@@ -4,7 +4,6 @@ using System.Data;
 using System.IO;
 using System.Net;
 using System.Windows.Forms;
-using System.Runtime.CompilerServices;
 
 namespace FreeADAccountManager
 {
@@ -35,7 +34,6 @@ namespace FreeADAccountManager
             TableRedStyle = string.Format(UnformatterStyleString, "#e6b9b8", "#eec2c1", "#781d1d", "#d7ada5");
             TableGreenStyle = string.Format(UnformatterStyleString, "#b3c4bd", "#b8cec4", "#004c1b", "#93ac97");
         }
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public static string GetStyleContent(HtmlTheme theme)
         {
             string styleStr;
@@ -62,7 +60,6 @@ namespace FreeADAccountManager
             return styleStr;
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public static void CreateHTMLFile(string filePath, string title, HtmlTheme theme, DataTable data)
         {
             StreamWriter writer;
@@ -82,7 +79,6 @@ namespace FreeADAccountManager
             writer.Dispose();
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public static string GetHtmlTableStrFromDataTable(DataTable data)
         {
             StringBuilder sb = new StringBuilder();

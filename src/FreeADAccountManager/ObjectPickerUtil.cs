@@ -26,7 +26,6 @@ namespace FreeADAccountManager
         }
 
 
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public static List<string> GetOUAndContainerObjPropertiesFromDN(string distinguishedName)
         {
             List<string> results = new List<string>();
@@ -59,7 +58,6 @@ namespace FreeADAccountManager
 
 
 
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public static DataTable GetADobjProperties(string scopeDN, 
                                                    ObjectType objectType,
                                                    string keyword)
@@ -133,7 +131,6 @@ namespace FreeADAccountManager
 
         
 
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public static string GetFilterQueryString(ObjTypeSearchSetting objsearchSetting, string keyword)
         {
             string queryStr = string.Empty;
@@ -150,7 +147,6 @@ namespace FreeADAccountManager
         }
 
 
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         static string SearchFilterQueryStrSupportFunction(object objsearchSetting)
         {
             string queryStr = string.Empty;
@@ -192,7 +188,6 @@ namespace FreeADAccountManager
         }
 
 
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         internal static List<string> GetSearchModeOptListFromEnum(int code)
         {
             List<string> results = new List<string>();
@@ -214,7 +209,6 @@ namespace FreeADAccountManager
             return results;
         }
 
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public static string GetQueryStrForAttribute(string attr, 
                                                      int code, string keyWord,
                                                      ObjectType objType)
@@ -230,7 +224,6 @@ namespace FreeADAccountManager
             return queryStr;
         }
 
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         static string GetFilterStrForAttr(object attr, int code)
         {
             string outPutStr = string.Empty;

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Text;
 using System.DirectoryServices;
-using System.Runtime.CompilerServices;
 using System.DirectoryServices.ActiveDirectory;
 using System.Net;
 
@@ -11,7 +10,6 @@ namespace FreeADAccountManager
 {
     public class ServiceHelpUtil
     {
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public static List<string> GetNamesFromGuids(List<string> guids, string attribute, string managedScope)
         {
             List<string> resultList = new List<string>();
@@ -52,7 +50,6 @@ namespace FreeADAccountManager
             return resultList;
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public static string GetNameFromIPAddress(String ipAddress)
         {
             IPHostEntry hostEntry;
@@ -73,7 +70,6 @@ namespace FreeADAccountManager
             return name;
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public static void ApplyComputerChanges(Dictionary<string, string> changedAttributes, string compName, string managedScope)
         {
             string sFilter = string.Format("(&(objectClass=computer)(Name={0}))", EscapeLdapFilterValue(compName));
@@ -156,7 +152,6 @@ namespace FreeADAccountManager
         }
 
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public static List<string> LoadSchemaAttributes(ObjectType type)
         {
             List<string> allTypeAttributes = new List<string>();
