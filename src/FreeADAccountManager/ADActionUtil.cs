@@ -44,7 +44,7 @@ namespace FreeADAccountManager
         {
             string searchContainer = string.Format("LDAP://{0}", managedScope);
             string name = string.Format("LDAP://{0}", groupDn);
-            using (DirectoryEntry searchDe1 = new DirectoryEntry(searchContainer))
+            using (DirectoryEntry scopeEntry = new DirectoryEntry(searchContainer))
             {
                 DirectoryEntry target = new DirectoryEntry(name);
                 for (int i = 0; i < data.Count; i++)
@@ -105,7 +105,7 @@ namespace FreeADAccountManager
         {
             string searchContainer = string.Format("LDAP://{0}", managedScope);
             string name = string.Format("LDAP://{0}", destDn);
-            using (DirectoryEntry searchDe1 = new DirectoryEntry(searchContainer))
+            using (DirectoryEntry scopeEntry = new DirectoryEntry(searchContainer))
             {
                 DirectoryEntry destOU = new DirectoryEntry(name);
                 for (int i = 0; i < data.Count; i++)
@@ -138,7 +138,7 @@ namespace FreeADAccountManager
         public static void SendMails(Dictionary<string, string> data, string subject, string content, string managedScope)
         {
             string searchContainer = string.Format("LDAP://{0}", managedScope);
-            using (DirectoryEntry searchDe1 = new DirectoryEntry(searchContainer))
+            using (DirectoryEntry scopeEntry = new DirectoryEntry(searchContainer))
             {
                 MailClient mailClient = new MailClient(CurrentSettings.MailServerSettings.HostName, CurrentSettings.MailServerSettings.Port, CurrentSettings.MailServerSettings.LoginMailId, CurrentSettings.MailServerSettings.LoginPassword, CurrentSettings.MailServerSettings.EnableSSL);
                 for (int i = 0; i < data.Count; i++)
@@ -181,7 +181,7 @@ namespace FreeADAccountManager
         private static void ResetPassword(Dictionary<string, string> data, object managedScope, object password)
         {
             string searchContainer = string.Format("LDAP://{0}", managedScope);
-            using (DirectoryEntry searchDe1 = new DirectoryEntry(searchContainer))
+            using (DirectoryEntry scopeEntry = new DirectoryEntry(searchContainer))
             {
                 for (int i = 0; i < data.Count; i++)
                 {
@@ -212,7 +212,7 @@ namespace FreeADAccountManager
         private static void Unlock(Dictionary<string, string> data, object managedScope)
         {
             string searchContainer = string.Format("LDAP://{0}", managedScope);
-            using (DirectoryEntry searchDe1 = new DirectoryEntry(searchContainer))
+            using (DirectoryEntry scopeEntry = new DirectoryEntry(searchContainer))
             {
                 for (int i = 0; i < data.Count; i++)
                 {
@@ -244,7 +244,7 @@ namespace FreeADAccountManager
         private static void EnableDisable(Dictionary<string, string> data, object managedScope, bool enable)
         {
             string searchContainer = string.Format("LDAP://{0}", managedScope);
-            using (DirectoryEntry searchDe1 = new DirectoryEntry(searchContainer))
+            using (DirectoryEntry scopeEntry = new DirectoryEntry(searchContainer))
             {
                 for (int i = 0; i < data.Count; i++)
                 {

@@ -52,7 +52,7 @@ namespace FreeADAccountManager
             userSrch.propColList.Add("objectclass", "Ascending");
             userSrch.propColList.Add("samaccountname", "Ascending");
             userSrch.propColList.Add("distinguishedname", "Ascending");
-            userSrch.propertyWidSearchMode.Add("displayname", 1);
+            userSrch.propertyWithSearchMode.Add("displayname", 1);
             userSrch.isNeedAnd = false;
 
             //Computers
@@ -63,7 +63,7 @@ namespace FreeADAccountManager
             computerSrch.propColList.Add("name", "Ascending");
             computerSrch.propColList.Add("operatingsystem", "Ascending");
             computerSrch.propColList.Add("distinguishedname", "Ascending");
-            computerSrch.propertyWidSearchMode.Add("name", 1);
+            computerSrch.propertyWithSearchMode.Add("name", 1);
 
             //Groups
             ObjTypeSearchSetting grSearch = new ObjTypeSearchSetting();
@@ -73,7 +73,7 @@ namespace FreeADAccountManager
             grSearch.propColList.Add("objectclass", "Ascending");
             grSearch.propColList.Add("samaccountname", "Ascending");
             grSearch.propColList.Add("distinguishedname", "Ascending");
-            grSearch.propertyWidSearchMode.Add("name", 1);
+            grSearch.propertyWithSearchMode.Add("name", 1);
 
             //Contacts
             ObjTypeSearchSetting contSrch = new ObjTypeSearchSetting();
@@ -82,7 +82,7 @@ namespace FreeADAccountManager
             contSrch.propColList.Add("objectclass", "Ascending");
             contSrch.propColList.Add("name", "Ascending");
             contSrch.propColList.Add("distinguishedname", "Ascending");
-            contSrch.propertyWidSearchMode.Add("displayname", 1);
+            contSrch.propertyWithSearchMode.Add("displayname", 1);
             contSrch.isNeedAnd = false;
 
             //Fill
@@ -206,31 +206,31 @@ namespace FreeADAccountManager
 
         public static Dictionary<AvailableFilters, string> GetFilterByCategory(ObjectType objType)
         {
-            Dictionary<AvailableFilters, string> dd = null;
+            Dictionary<AvailableFilters, string> filters = null;
             switch (objType)
             {
                 case ObjectType.User:
                     {
-                        dd = UserFilters;
+                        filters = UserFilters;
                         break;
                     }
                 case ObjectType.Group:
                     {
-                        dd = GroupFilters;
+                        filters = GroupFilters;
                         break;
                     }
                 case ObjectType.Contact:
                     {
-                        dd = ContactFilters;
+                        filters = ContactFilters;
                         break;
                     }
                 case ObjectType.Computer:
                     {
-                        dd = ComputerFilters;
+                        filters = ComputerFilters;
                         break;
                     }
             }
-            return dd;
+            return filters;
         }
 
         public static Dictionary<string, string> GetAttributesByFilterType(AvailableFilters filterType)
@@ -295,46 +295,46 @@ namespace FreeADAccountManager
 
         public static Dictionary<ADAction, string> GetActionsByCategory(ObjectType objType)
         {
-            Dictionary<ADAction, string> aa = new Dictionary<ADAction, string>();
+            Dictionary<ADAction, string> actions = new Dictionary<ADAction, string>();
             switch (objType)
             {
                 case ObjectType.Computer:
                     {
-                        aa[ADAction.Disable] = "Disable";
-                        aa[ADAction.Enable] = "Enable";
-                        aa[ADAction.Join] = "Join";
-                        aa[ADAction.Unjoin] = "Unjoin";
-                        aa[ADAction.Move] = "Move";
+                        actions[ADAction.Disable] = "Disable";
+                        actions[ADAction.Enable] = "Enable";
+                        actions[ADAction.Join] = "Join";
+                        actions[ADAction.Unjoin] = "Unjoin";
+                        actions[ADAction.Move] = "Move";
                         break;
                     }
                 case ObjectType.Contact:
                     {
-                        aa[ADAction.Join] = "Join";
-                        aa[ADAction.Unjoin] = "Unjoin";
-                        aa[ADAction.Move] = "Move";
-                        aa[ADAction.SendMail] = "Send e-mail";
+                        actions[ADAction.Join] = "Join";
+                        actions[ADAction.Unjoin] = "Unjoin";
+                        actions[ADAction.Move] = "Move";
+                        actions[ADAction.SendMail] = "Send e-mail";
                         break;
                     }
                 case ObjectType.User:
                     {
-                        aa[ADAction.Disable] = "Disable";
-                        aa[ADAction.Enable] = "Enable";
-                        aa[ADAction.Join] = "Join";
-                        aa[ADAction.Unjoin] = "Unjoin";
-                        aa[ADAction.Unlock] = "Unlock";
-                        aa[ADAction.Reset] = "Reset";
-                        aa[ADAction.Move] = "Move";
-                        aa[ADAction.SendMail] = "Send e-mail";
+                        actions[ADAction.Disable] = "Disable";
+                        actions[ADAction.Enable] = "Enable";
+                        actions[ADAction.Join] = "Join";
+                        actions[ADAction.Unjoin] = "Unjoin";
+                        actions[ADAction.Unlock] = "Unlock";
+                        actions[ADAction.Reset] = "Reset";
+                        actions[ADAction.Move] = "Move";
+                        actions[ADAction.SendMail] = "Send e-mail";
                         break;
                     }
                 case ObjectType.Group:
                     {
-                        aa[ADAction.Move] = "Move";
-                        aa[ADAction.SendMail] = "Send e-mail";
+                        actions[ADAction.Move] = "Move";
+                        actions[ADAction.SendMail] = "Send e-mail";
                         break;
                     }
             }
-            return aa;
+            return actions;
         }
     }
 }

@@ -13,7 +13,7 @@ namespace FreeADAccountManager
             {
                 this.dgvData.DataSource = null;
                 this.dgvData.Columns.Clear();
-                foreach (KeyValuePair<string, string> kv in this.presentation.DataGirdViewColumns)
+                foreach (KeyValuePair<string, string> kv in this.presentation.DataGridViewColumns)
                 {
                     this.dgvData.Columns[this.dgvData.Columns.Add(kv.Key, kv.Value)].DataPropertyName = kv.Key;
                 }

@@ -15,7 +15,7 @@ namespace FreeADAccountManager
         {
             public ObjectType ObjType;
 
-            public Dictionary<string, string> DataGirdViewColumns
+            public Dictionary<string, string> DataGridViewColumns
             {
                 get { return CurrentSettings.SearchConfig.searchPars[ObjType].propColList.Keys.ToDictionary(k => k, k => k); }
             }

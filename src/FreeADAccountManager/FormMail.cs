@@ -45,7 +45,7 @@ namespace FreeADAccountManager
             if (flag)
             {
                 MailClient client = new MailClient(this.tbMailServer.Text, Convert.ToInt32(this.nudport.Value), this.tbMail.Text, this.tbPassword.Text, this.cbSSL.Checked);
-                client.SendMail(this.tbMail.Text, this.tbMail.Text, ApplicationCommonResources.MGS_AMS_EMAIL_TEST_SUBJECT, ApplicationCommonResources.MGS_AMS_EMAIL_TEST_BODY, false, out error);
+                client.SendMail(this.tbMail.Text, this.tbMail.Text, ApplicationCommonResources.MSG_AMS_EMAIL_TEST_SUBJECT, ApplicationCommonResources.MSG_AMS_EMAIL_TEST_BODY, false, out error);
                 this.lblMailResult.Text = error;
             }
         }

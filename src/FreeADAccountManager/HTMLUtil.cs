@@ -9,7 +9,7 @@ namespace FreeADAccountManager
 {
     public class HTMLUtil
     {
-        public static string UnformatterStyleString;
+        public static string UnformattedStyleString;
         public static string TableGrayStyle;
 
         public static string TableBlueStyle;
@@ -20,7 +20,7 @@ namespace FreeADAccountManager
 
         static HTMLUtil()
         {
-            UnformatterStyleString =
+            UnformattedStyleString =
                 "<style type=\"text/css\">" +
                     ".tftable {{font-size:12px;color:#333333;width:100%;border-width: 1px;border-color: {1};border-collapse: collapse;}}" +
                     ".tftable th {{font-size:12px;background-color:{2};border-width: 1px;padding: 8px;border-style: solid;border-color: {3};text-align:left;color:#ffffff;}}" +
@@ -29,10 +29,10 @@ namespace FreeADAccountManager
                     ".tftable tr:hover {{background-color:#ffff99;}}" +
                  "</style>";
 
-            TableGrayStyle = string.Format(UnformatterStyleString, "#a9c6c9", "#b8d1d3", "#004b50", "#7ea8ac");
-            TableBlueStyle = string.Format(UnformatterStyleString, "#adc3e2", "#b8cce1", "#004050", "#72a3ca");
-            TableRedStyle = string.Format(UnformatterStyleString, "#e6b9b8", "#eec2c1", "#781d1d", "#d7ada5");
-            TableGreenStyle = string.Format(UnformatterStyleString, "#b3c4bd", "#b8cec4", "#004c1b", "#93ac97");
+            TableGrayStyle = string.Format(UnformattedStyleString, "#a9c6c9", "#b8d1d3", "#004b50", "#7ea8ac");
+            TableBlueStyle = string.Format(UnformattedStyleString, "#adc3e2", "#b8cce1", "#004050", "#72a3ca");
+            TableRedStyle = string.Format(UnformattedStyleString, "#e6b9b8", "#eec2c1", "#781d1d", "#d7ada5");
+            TableGreenStyle = string.Format(UnformattedStyleString, "#b3c4bd", "#b8cec4", "#004c1b", "#93ac97");
         }
         public static string GetStyleContent(HtmlTheme theme)
         {

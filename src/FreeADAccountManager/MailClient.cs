@@ -59,8 +59,8 @@ namespace FreeADAccountManager
         public const string MESSAGEBOX_AMS_TITLE = "Free AD Account Manager";
         public const string MSG_AMS_SMTPSERVER_INVALID = "Enter the SMTP host.";
         public const string MSG_AMS_MAIL_ADDRESS_INVALID = "Enter the sender's mail address.";
-        public const string MGS_AMS_EMAIL_TEST_SUBJECT = "Free AD Account Manager test mail";
-        public const string MGS_AMS_EMAIL_TEST_BODY = "This mail tests the SMTP settings of Free AD Account Manager.";
+        public const string MSG_AMS_EMAIL_TEST_SUBJECT = "Free AD Account Manager test mail";
+        public const string MSG_AMS_EMAIL_TEST_BODY = "This mail tests the SMTP settings of Free AD Account Manager.";
         public const string MSG_AMS_EMAIL_RESET_SAVE = "The SMTP settings are saved.";
     }
 }

@@ -151,9 +151,9 @@ namespace FreeADAccountManager
         {
             string queryStr = string.Empty;
 
-            foreach (var attrSettings in ((ObjTypeSearchSetting)objsearchSetting).propertyWidSearchMode.Keys)
+            foreach (var attrSettings in ((ObjTypeSearchSetting)objsearchSetting).propertyWithSearchMode.Keys)
             {
-                List<string> modesOfSearch = GetSearchModeOptListFromEnum(((ObjTypeSearchSetting)objsearchSetting).propertyWidSearchMode[attrSettings]);
+                List<string> modesOfSearch = GetSearchModeOptListFromEnum(((ObjTypeSearchSetting)objsearchSetting).propertyWithSearchMode[attrSettings]);
 
                 queryStr = queryStr + (modesOfSearch.Count > 1 ? string.Format("({0}", ((ObjTypeSearchSetting)objsearchSetting).isNeedAnd ? "&" : "|") : string.Empty);
 

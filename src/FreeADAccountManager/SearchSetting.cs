@@ -31,7 +31,7 @@ namespace FreeADAccountManager
         /// <summary>
         /// query attributes: attribute -> search conditions (SearchMode flags)
         /// </summary>
-        public Dictionary<string, int> propertyWidSearchMode = new Dictionary<string, int>();
+        public Dictionary<string, int> propertyWithSearchMode = new Dictionary<string, int>();
 
         public static List<string> GetStringModesFromInt(int code)
         {

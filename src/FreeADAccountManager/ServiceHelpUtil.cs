@@ -89,9 +89,9 @@ namespace FreeADAccountManager
                     {
                         var objGuid = new Guid((byte[])result.Properties["objectGUID"][0]).ToString();
 
-                        string usertoModify = string.Format("LDAP://<GUID={0}>", objGuid);
+                        string computerPath = string.Format("LDAP://<GUID={0}>", objGuid);
 
-                        DirectoryEntry userEntry = new DirectoryEntry(usertoModify);
+                        DirectoryEntry computerEntry = new DirectoryEntry(computerPath);
 
                         foreach (var aChangedEntry in changedAttributes)
                         {
@@ -102,21 +102,21 @@ namespace FreeADAccountManager
 
                                     for (int i = 0; i < groups.Length; i++)
                                     {
-                                        string adGroupsStr = groups[i];
+                                        string groupDn = groups[i];
 
-                                        string groupParam = string.Format("LDAP://{0}", adGroupsStr);
+                                        string groupParam = string.Format("LDAP://{0}", groupDn);
 
                                         DirectoryEntry groupEntry = new DirectoryEntry(groupParam);
 
                                         if (!groupEntry.Properties.Contains("member"))
                                         {
                                             //add new att directly
-                                            groupEntry.Properties["member"].Value = (string)userEntry.Properties["distinguishedName"][0];
+                                            groupEntry.Properties["member"].Value = (string)computerEntry.Properties["distinguishedName"][0];
                                         }
                                         else
                                         {
                                             //append a att.
-                                            groupEntry.Properties["member"].Add((string)userEntry.Properties["distinguishedName"][0]);
+                                            groupEntry.Properties["member"].Add((string)computerEntry.Properties["distinguishedName"][0]);
                                         }
 
                                         groupEntry.CommitChanges();
@@ -124,22 +124,22 @@ namespace FreeADAccountManager
                                     }
                                     break;
                                 default:
-                                    if (userEntry.Properties.Contains(aChangedEntry.Key))
+                                    if (computerEntry.Properties.Contains(aChangedEntry.Key))
                                     {
                                         //replace existing att.
-                                        userEntry.Properties[aChangedEntry.Key].Value = aChangedEntry.Value;
+                                        computerEntry.Properties[aChangedEntry.Key].Value = aChangedEntry.Value;
                                     }
                                     else
                                     {
                                         //add new att.
-                                        userEntry.Properties[aChangedEntry.Key].Add(aChangedEntry.Value);
+                                        computerEntry.Properties[aChangedEntry.Key].Add(aChangedEntry.Value);
                                     }
                                     break;
                             }
                         }
 
-                        userEntry.CommitChanges();
-                        userEntry.Close();
+                        computerEntry.CommitChanges();
+                        computerEntry.Close();
                     }
                     catch (Exception ex)
                     {

@@ -30,15 +30,15 @@ namespace FreeADAccountManager
 
             //gridの初期化
             dgvQueryData.Rows.Clear();
-            foreach (var maySearch in settings.propertyWidSearchMode)
+            foreach (var queryAttr in settings.propertyWithSearchMode)
             {
-                dgvQueryData.Rows.Add(maySearch.Key, string.Join(",", ObjTypeSearchSetting.GetStringModesFromInt(maySearch.Value).ToArray()));
+                dgvQueryData.Rows.Add(queryAttr.Key, string.Join(",", ObjTypeSearchSetting.GetStringModesFromInt(queryAttr.Value).ToArray()));
             }
 
             lbDisplayAttrs.Items.Clear();
-            foreach (var dAttr in settings.propColList)
+            foreach (var displayAttr in settings.propColList)
             {
-                var attrExt = new ListItemExtender(dAttr.Value, dAttr.Key);
+                var attrExt = new ListItemExtender(displayAttr.Value, displayAttr.Key);
                 lbDisplayAttrs.Items.Add(attrExt);
             }
         }
@@ -57,7 +57,7 @@ namespace FreeADAccountManager
             var result = frmAdd.ShowDialog();
             if (result == System.Windows.Forms.DialogResult.OK)
             {
-                objTypeSearchSetting.propertyWidSearchMode[frmAdd.LdapAttribute] = frmAdd.ConditionsCode;
+                objTypeSearchSetting.propertyWithSearchMode[frmAdd.LdapAttribute] = frmAdd.ConditionsCode;
                 LoadSettings(objTypeSearchSetting);
             }
             frmAdd.Dispose();
@@ -78,7 +78,7 @@ namespace FreeADAccountManager
                 var frmResult = frmEdit.ShowDialog();
                 if (frmResult == System.Windows.Forms.DialogResult.OK)
                 {
-                    objTypeSearchSetting.propertyWidSearchMode[frmEdit.LdapAttribute] = frmEdit.ConditionsCode;
+                    objTypeSearchSetting.propertyWithSearchMode[frmEdit.LdapAttribute] = frmEdit.ConditionsCode;
                     LoadSettings(objTypeSearchSetting);
                 }
                 frmEdit.Dispose();
@@ -91,7 +91,7 @@ namespace FreeADAccountManager
             {
                 try
                 {
-                    objTypeSearchSetting.propertyWidSearchMode.Remove(dr.Cells["colAttribute"].FormattedValue.ToString());
+                    objTypeSearchSetting.propertyWithSearchMode.Remove(dr.Cells["colAttribute"].FormattedValue.ToString());
                 }
                 catch
                 {
@@ -139,9 +139,9 @@ namespace FreeADAccountManager
         {
             if (null != lbDisplayAttrs.SelectedItems)
             {
-                foreach (var dr in lbDisplayAttrs.SelectedItems)
+                foreach (var item in lbDisplayAttrs.SelectedItems)
                 {
-                    objTypeSearchSetting.propColList.Remove((dr as ListItemExtender).Value.ToString().ToLower());
+                    objTypeSearchSetting.propColList.Remove((item as ListItemExtender).Value.ToString().ToLower());
                 }
 
                 LoadSettings(objTypeSearchSetting);
@@ -153,9 +153,9 @@ namespace FreeADAccountManager
             MoveUp();
 
             objTypeSearchSetting.propColList.Clear();
-            foreach (var dr in lbDisplayAttrs.Items)
+            foreach (var item in lbDisplayAttrs.Items)
             {
-                objTypeSearchSetting.propColList.Add(((ListItemExtender)dr).Value.ToString().ToLower(), ((ListItemExtender)dr).Text);
+                objTypeSearchSetting.propColList.Add(((ListItemExtender)item).Value.ToString().ToLower(), ((ListItemExtender)item).Text);
             }
         }
 
@@ -164,9 +164,9 @@ namespace FreeADAccountManager
             MoveDown();
 
             objTypeSearchSetting.propColList.Clear();
-            foreach (var dr in lbDisplayAttrs.Items)
+            foreach (var item in lbDisplayAttrs.Items)
             {
-                objTypeSearchSetting.propColList.Add(((ListItemExtender)dr).Value.ToString().ToLower(), ((ListItemExtender)dr).Text);
+                objTypeSearchSetting.propColList.Add(((ListItemExtender)item).Value.ToString().ToLower(), ((ListItemExtender)item).Text);
             }
         }
 

@@ -18,10 +18,10 @@ namespace FreeADAccountManager.Tests
         public void FilterQueryStringJoinsSeveralConditionsWithAndOrOr()
         {
             var setting = new ObjTypeSearchSetting { objType = ObjectType.User };
-            setting.propertyWidSearchMode["displayname"] = (int)SearchMode.StartsWith;
+            setting.propertyWithSearchMode["displayname"] = (int)SearchMode.StartsWith;
             Assert.Equal("(&(objectCategory=User)(displayname=al*))", ObjectPickerUtil.GetFilterQueryString(setting, "al"));
 
-            setting.propertyWidSearchMode["samaccountname"] = (int)(SearchMode.Contains | SearchMode.Equals);
+            setting.propertyWithSearchMode["samaccountname"] = (int)(SearchMode.Contains | SearchMode.Equals);
             Assert.Equal("(&(objectCategory=User)(displayname=al*)(|(samaccountname=*al*)(samaccountname=al)))", ObjectPickerUtil.GetFilterQueryString(setting, "al"));
             setting.isNeedAnd = true;
             Assert.Equal("(&(objectCategory=User)(displayname=al*)(&(samaccountname=*al*)(samaccountname=al)))", ObjectPickerUtil.GetFilterQueryString(setting, "al"));
