@@ -164,7 +164,7 @@ namespace FreeADAccountManager
                     DirectorySearcher domainSearcher = new DirectorySearcher(objDirEntry, "(objectClass=*)", null, SearchScope.Base);
 
                     // Use 42 days (negative, as the domain stores its maximum password age) when the domain doesn't expose it.
-                    double menDays = -42d;
+                    double maxPwdAgeDays = -42d;
 
                     SearchResult domainResult = domainSearcher.FindOne();
                     domainSearcher.Dispose();
@@ -172,17 +172,17 @@ namespace FreeADAccountManager
                     if (domainResult.Properties.Contains("maxPwdAge"))
                     {
                         var maxPwdAge = TimeSpan.FromTicks((long)domainResult.Properties["maxPwdAge"][0]);
-                        menDays = maxPwdAge.TotalDays;
+                        maxPwdAgeDays = maxPwdAge.TotalDays;
                     }
 
                     var date = DateTime.Now;
-                    date = date.AddDays(menDays);
+                    date = date.AddDays(maxPwdAgeDays);
                     var startLdap = date.ToFileTime();
 
-                    var expanseDays = -menDays - days;
+                    var expiringAgeDays = -maxPwdAgeDays - days;
 
                     date = DateTime.Now;
-                    date = date.AddDays(-expanseDays);
+                    date = date.AddDays(-expiringAgeDays);
                     var endLdap = date.ToFileTime();
 
                     query = string.Format(
@@ -208,13 +208,13 @@ namespace FreeADAccountManager
                 case AvailableFilters.NotModifiedInLastXDays:
                 {
                     var range = (object[])args;
-                    var strX = GetGeneralizedTimeStr((DateTime)range[0]);
-                    var strY = GetGeneralizedTimeStr((DateTime)range[1]);
+                    var start = GetGeneralizedTimeStr((DateTime)range[0]);
+                    var end = GetGeneralizedTimeStr((DateTime)range[1]);
                     query = string.Format("(&(objectCategory={0})({3}<={1}))", 
-                        objType.ToString(), strX, strY, GetLdapAttrForDurationFilter(filterType));
+                        objType.ToString(), start, end, GetLdapAttrForDurationFilter(filterType));
                     dataTable = ExecuteQuery(query, objType, filterType, scope, progress, update);
                     query = string.Format("(&(objectCategory={0})({3}>={2}))",
-                        objType.ToString(), strX, strY, GetLdapAttrForDurationFilter(filterType));
+                        objType.ToString(), start, end, GetLdapAttrForDurationFilter(filterType));
                     dataTable.Merge(ExecuteQuery(query, objType, filterType, scope, progress, update));
                     return dataTable;
                 }
@@ -394,21 +394,21 @@ namespace FreeADAccountManager
 
             res += date.Year.ToString();
             // Add prefix 0 between the range of [0, 9]
-            var formerMonthAndDay = date.Month >= 10 ? 
+            var formattedMonth = date.Month >= 10 ? 
                 date.Month.ToString() : "0" + date.Month.ToString();
-            res += formerMonthAndDay;
+            res += formattedMonth;
 
             // Add prefix 0 between the range of [0, 9]
-            var formerDayOfMonth = date.Day >= 10 ? 
+            var formattedDay = date.Day >= 10 ? 
                 date.Day.ToString() : "0" + date.Day.ToString();
-            res += formerDayOfMonth;
+            res += formattedDay;
             // So do hour, minute and seconds
 
             // Add prefix 0 between the range of [0, 9]
             var hour = date.Hour;
-            var formerHour = hour >= 10 ?
+            var formattedHour = hour >= 10 ?
                 hour.ToString() : "0" + hour.ToString();
-            res = string.Concat(res, formerHour);
+            res = string.Concat(res, formattedHour);
 
             res += date.Minute.ToString("00");
             res += date.Second.ToString("00");
@@ -501,56 +501,54 @@ namespace FreeADAccountManager
         /// <param name="searchResult">The search result.</param>
         /// <param name="attribute">The attribute.</param>
         /// <returns>the attribute according to the given string.</returns>
-        private static string GetPropertyValue(object searchResult, object attribute)
+        private static string GetPropertyValue(SearchResult searchResult, string attribute)
         {
             string str = string.Empty;
             try
             {
-                var properties = ((SearchResult)searchResult).Properties;
-                if (properties.Contains((string) attribute))
+                var properties = searchResult.Properties;
+                if (properties.Contains(attribute))
                 {
-                    switch (((string)attribute).ToLower())
+                    switch (attribute.ToLower())
                     {
                         case "memberof":
                         case "member":
                             {
-                                var num = properties[(string)attribute].Count;
+                                var num = properties[attribute].Count;
                                 List<string> list;
-                                var ret1 = string.Empty;
                                 // Get all the memberships via this attribute, and add them to a string.
                                 list = new List<string>();
 
                                 for (var i = 0; i < num; ++i)
                                 {
-                                    list.Add(properties[(string)attribute][i].ToString());
+                                    list.Add(properties[attribute][i].ToString());
                                 }
 
-                                ret1 = string.Join("; ", list.ToArray());
-                                str = ret1;
+                                str = string.Join("; ", list.ToArray());
                                 break;
                             }
                         case "localadmingroups":
                             break;
                         case "objectguid":
-                            str = new Guid(properties[(string)attribute][0] as byte[]).ToString();
+                            str = new Guid(properties[attribute][0] as byte[]).ToString();
                             break;
                         case "objectsid":
-                            str = new SecurityIdentifier(properties[(string)attribute][0] as byte[], 0).ToString();
+                            str = new SecurityIdentifier(properties[attribute][0] as byte[], 0).ToString();
                             break;
                         case "whenchanged":
                         case "whencreated":
-                            str = ((DateTime)properties[(string)attribute][0]).ToLocalTime().ToString(CultureInfo.InvariantCulture);
+                            str = ((DateTime)properties[attribute][0]).ToLocalTime().ToString(CultureInfo.InvariantCulture);
                             break;
                         case "pwdlastset":
                         case "badpasswordtime":
                         case "accountexpires":
                             {
-                                var fileTime = (long)properties[(string)attribute][0];
+                                var fileTime = (long)properties[attribute][0];
                                 str = DateTime.FromFileTime(fileTime).ToString(CultureInfo.InvariantCulture);
                                 break;
                             }
                         default:
-                            str = properties[(string)attribute][0].ToString();
+                            str = properties[attribute][0].ToString();
                             break;
                     }
                 }

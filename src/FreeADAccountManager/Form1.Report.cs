@@ -10,7 +10,6 @@ namespace FreeADAccountManager
     {
         private void bgwReport_DoWork(object sender, DoWorkEventArgs e)
         {
-            Form1 u = this;
             DataTable data = new DataTable();
             AvailableFilters filterType = this.reportFilter;
             ObjectType objType = this.reportObjType;
@@ -28,8 +27,8 @@ namespace FreeADAccountManager
                 }));
             }
 
-            ProgressDelegate del = new ProgressDelegate(SetProgressText);
-            AddRecordDelegate add = new AddRecordDelegate(SetRecord);
+            ProgressDelegate progress = new ProgressDelegate(SetProgressText);
+            AddRecordDelegate update = new AddRecordDelegate(SetRecord);
 
             switch (filterType)
             {
@@ -42,12 +41,12 @@ namespace FreeADAccountManager
 
                     this.Invoke(new EventHandler(delegate(Object o, EventArgs a)
                     {
-                        dialogResult = formArg.ShowDialog(u);
+                        dialogResult = formArg.ShowDialog(this);
                     }));
 
                     if (DialogResult.OK != dialogResult) break;
 
-                    data = (DataTable)ADReportUtil.ExecuteReport(objType, filterType, this.reportScope, formArg.ReportArg, del, add);
+                    data = ADReportUtil.ExecuteReport(objType, filterType, this.reportScope, formArg.ReportArg, progress, update);
 
                     this.Invoke(new EventHandler(delegate(Object o, EventArgs a) { this.dgvData.DataSource = data; }));
                     break;
@@ -56,12 +55,12 @@ namespace FreeADAccountManager
 
                     this.Invoke(new EventHandler(delegate(Object o, EventArgs a)
                     {
-                        dialogResult = formSpecific.ShowDialog(u);
+                        dialogResult = formSpecific.ShowDialog(this);
                     }));
 
                     if (DialogResult.OK != dialogResult) break;
 
-                    data = (DataTable)ADReportUtil.ExecuteReport(objType, filterType, this.reportScope, formSpecific.ReportArg, del, add);
+                    data = ADReportUtil.ExecuteReport(objType, filterType, this.reportScope, formSpecific.ReportArg, progress, update);
 
                     this.Invoke(new EventHandler(delegate(Object o, EventArgs a) { this.dgvData.DataSource = data; }));
                     break;
@@ -76,12 +75,12 @@ namespace FreeADAccountManager
 
                     this.Invoke(new EventHandler(delegate(Object o, EventArgs a)
                     {
-                        dialogResult = formArgDur.ShowDialog(u);
+                        dialogResult = formArgDur.ShowDialog(this);
                     }));
 
                     if (DialogResult.OK != dialogResult) break;
 
-                    data = (DataTable)ADReportUtil.ExecuteReport(objType, filterType, this.reportScope, formArgDur.ReportArg, del, add);
+                    data = ADReportUtil.ExecuteReport(objType, filterType, this.reportScope, formArgDur.ReportArg, progress, update);
 
                     this.Invoke(new EventHandler(delegate(Object o, EventArgs a) { this.dgvData.DataSource = data; }));
                     break;
@@ -90,17 +89,17 @@ namespace FreeADAccountManager
 
                     this.Invoke(new EventHandler(delegate(Object o, EventArgs a)
                     {
-                        dialogResult = formDel.ShowDialog(u);
+                        dialogResult = formDel.ShowDialog(this);
                     }));
 
                     if (DialogResult.OK != dialogResult) break;
 
-                    data = (DataTable)ADReportUtil.ExecuteReport(objType, filterType, this.reportScope, formDel.ReportArg, del, add);
+                    data = ADReportUtil.ExecuteReport(objType, filterType, this.reportScope, formDel.ReportArg, progress, update);
 
                     this.Invoke(new EventHandler(delegate(Object o, EventArgs a) { this.dgvData.DataSource = data; }));
                     break;
                 default:
-                    data = (DataTable)ADReportUtil.ExecuteReport(objType, filterType, this.reportScope, del, add);
+                    data = ADReportUtil.ExecuteReport(objType, filterType, this.reportScope, progress, update);
 
                     this.Invoke(new EventHandler(delegate(Object o, EventArgs a) { this.dgvData.DataSource = data; }));
                     break;
