@@ -32,7 +32,6 @@ namespace FreeADAccountManager
 
             try
             {
-                string url = string.Empty;
                 string containerObjPath = string.Format("LDAP://{0}", distinguishedName);
                 DirectoryEntry entry = new DirectoryEntry(containerObjPath);
 
@@ -66,8 +65,7 @@ namespace FreeADAccountManager
 
             try
             {
-                string containerObjPath = string.Empty;
-                containerObjPath = string.Format("LDAP://{0}", scopeDN);
+                string containerObjPath = string.Format("LDAP://{0}", scopeDN);
 
                 using (DirectoryEntry entry = new DirectoryEntry(containerObjPath))
                 {
@@ -77,11 +75,11 @@ namespace FreeADAccountManager
                     Dictionary<ObjectType, ObjTypeSearchSetting> searchPars = searchSetting.searchPars;
 
                     //create columns
-                    foreach (KeyValuePair<string, string> captionClName in searchPars[objectType].propColList)
+                    foreach (KeyValuePair<string, string> displayAttr in searchPars[objectType].propColList)
                     {
                         DataColumn col = returnResults.Columns.Add();
-                        col.ColumnName = captionClName.Key;
-                        col.Caption = captionClName.Value;
+                        col.ColumnName = displayAttr.Key;
+                        col.Caption = displayAttr.Value;
                     }
 
                     //filter and search
@@ -104,10 +102,8 @@ namespace FreeADAccountManager
                                 //special for objectGUID
                                 if (col.ToLower().Equals("objectGUID".ToLower()))
                                 {
-                                    value = string.Empty;
                                     byte[] bytes = (byte[])oResult.Properties[col][0];
-                                    var gg = new Guid(bytes); 
-                                    value = gg.ToString();
+                                    value = new Guid(bytes).ToString();
                                 }
                             }
 
@@ -147,15 +143,15 @@ namespace FreeADAccountManager
         }
 
 
-        static string SearchFilterQueryStrSupportFunction(object objsearchSetting)
+        static string SearchFilterQueryStrSupportFunction(ObjTypeSearchSetting objsearchSetting)
         {
             string queryStr = string.Empty;
 
-            foreach (var attrSettings in ((ObjTypeSearchSetting)objsearchSetting).propertyWithSearchMode.Keys)
+            foreach (var attrSettings in objsearchSetting.propertyWithSearchMode.Keys)
             {
-                List<string> modesOfSearch = GetSearchModeOptListFromEnum(((ObjTypeSearchSetting)objsearchSetting).propertyWithSearchMode[attrSettings]);
+                List<string> modesOfSearch = GetSearchModeOptListFromEnum(objsearchSetting.propertyWithSearchMode[attrSettings]);
 
-                queryStr = queryStr + (modesOfSearch.Count > 1 ? string.Format("({0}", ((ObjTypeSearchSetting)objsearchSetting).isNeedAnd ? "&" : "|") : string.Empty);
+                queryStr = queryStr + (modesOfSearch.Count > 1 ? string.Format("({0}", objsearchSetting.isNeedAnd ? "&" : "|") : string.Empty);
 
                 foreach (var item in modesOfSearch)
                 {
@@ -224,7 +220,7 @@ namespace FreeADAccountManager
             return queryStr;
         }
 
-        static string GetFilterStrForAttr(object attr, int code)
+        static string GetFilterStrForAttr(string attr, int code)
         {
             string outPutStr = string.Empty;
             List<string> modesOfSearch = GetSearchModeOptListFromEnum(code);
