@@ -44,41 +44,41 @@ namespace ADAccountManager
         {
             get
             {
-                List<string> Containers = new List<string>();
+                List<string> containers = new List<string>();
                 if (rbDeleteContainers.Checked)
                 {
                     foreach (object s in lbContainers.Items)
                     {
-                        Containers.Add(s.ToString());
+                        containers.Add(s.ToString());
                     }
                 }
 
-                DateTime Days = new DateTime();
-                DateTime Time = DateTime.Now;
+                DateTime toTime = new DateTime();
+                DateTime fromTime = DateTime.Now;
                 if (rbTimeDuration.Checked)
                 {
-                    Time = dtpFrom.Value;
-                    Days = dtpTo.Value;
+                    fromTime = dtpFrom.Value;
+                    toTime = dtpTo.Value;
                 }
                 else if (rbTimeDays.Checked)
                 {
 
-                    Time = DateTime.Now.AddDays(-(int)(nudDays.Value));
-                    Days = DateTime.Now;
+                    fromTime = DateTime.Now.AddDays(-(int)(nudDays.Value));
+                    toTime = DateTime.Now;
                 }
                 else
                 {
-                    Time = DateTime.MinValue;
-                    Days = DateTime.MinValue;
+                    fromTime = DateTime.MinValue;
+                    toTime = DateTime.MinValue;
                 }
 
-                object[] c = new object[3];
-                c[0] = Containers;
-                c[1] = Time;
-                c[2] = Days;
+                object[] reportArg = new object[3];
+                reportArg[0] = containers;
+                reportArg[1] = fromTime;
+                reportArg[2] = toTime;
 
 
-                return c;
+                return reportArg;
             }
         }
 

@@ -3,6 +3,7 @@ namespace FreeADAccountManager
     using System;
     using System.ComponentModel;
     using System.Drawing;
+    using System.Net;
     using System.Windows.Forms;
 
     public class FormMail : FormBase
@@ -30,19 +31,19 @@ namespace FreeADAccountManager
 
         private void btnTest_Click(object sender, EventArgs e)
         {
-            bool flag = true;
+            bool isValid = true;
             string error = string.Empty;
             if (string.IsNullOrEmpty(this.tbMailServer.Text))
             {
-                flag = false;
+                isValid = false;
                 this.errorProvider1.SetError(this.tbMailServer, ApplicationCommonResources.MSG_AMS_SMTPSERVER_INVALID);
             }
             if (string.IsNullOrEmpty(this.tbMail.Text))
             {
-                flag = false;
+                isValid = false;
                 this.errorProvider1.SetError(this.tbMail, ApplicationCommonResources.MSG_AMS_MAIL_ADDRESS_INVALID);
             }
-            if (flag)
+            if (isValid)
             {
                 MailClient client = new MailClient(this.tbMailServer.Text, Convert.ToInt32(this.nudport.Value), this.tbMail.Text, this.tbPassword.Text, this.cbSSL.Checked);
                 client.SendMail(this.tbMail.Text, this.tbMail.Text, ApplicationCommonResources.MSG_AMS_EMAIL_TEST_SUBJECT, ApplicationCommonResources.MSG_AMS_EMAIL_TEST_BODY, false, out error);
@@ -52,18 +53,18 @@ namespace FreeADAccountManager
 
         private void btnSaveMail_Click(object sender, EventArgs e)
         {
-            bool flag = true;
+            bool isValid = true;
             if (string.IsNullOrEmpty(this.tbMailServer.Text))
             {
                 this.errorProvider1.SetError(this.tbMailServer, ApplicationCommonResources.MSG_AMS_SMTPSERVER_INVALID);
-                flag = false;
+                isValid = false;
             }
             if (string.IsNullOrEmpty(this.tbMail.Text))
             {
                 this.errorProvider1.SetError(this.tbMail, ApplicationCommonResources.MSG_AMS_MAIL_ADDRESS_INVALID);
-                flag = false;
+                isValid = false;
             }
-            if (flag)
+            if (isValid)
             {
                 CurrentSettings.MailServerSettings = new MailServerConfiguration();
                 CurrentSettings.MailServerSettings.HostName = this.tbMailServer.Text;
@@ -149,9 +150,7 @@ namespace FreeADAccountManager
             this.cbSSL.Text = "Enable SSL";
             this.cbSSL.UseVisualStyleBackColor = true;
             this.nudport.Location = new System.Drawing.Point(0x7d, 0x7e);
-            int[] bits = new int[4];
-            bits[0] = 0xffff;
-            this.nudport.Maximum = new decimal(bits);
+            this.nudport.Maximum = IPEndPoint.MaxPort;
             this.nudport.Name = "nudport";
             this.nudport.Size = new System.Drawing.Size(0x117, 20);
             this.nudport.TabIndex = 0x10;

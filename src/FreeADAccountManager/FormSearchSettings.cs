@@ -33,14 +33,11 @@ namespace FreeADAccountManager
 		
 		private void tabControl1_DrawItem(object sender, DrawItemEventArgs e)
 		{
-			TabPage tabPage;
-			Rectangle text;
-			tabPage = this.tabControl1.TabPages[e.Index];
+			TabPage tabPage = this.tabControl1.TabPages[e.Index];
 			using (SolidBrush brush = new SolidBrush(tabPage.BackColor))
 				e.Graphics.FillRectangle(brush, e.Bounds);
-			text = e.Bounds;
 			tabPage.ForeColor = (e.State == DrawItemState.Selected ? Color.SteelBlue : Color.Black);
-			TextRenderer.DrawText(e.Graphics, tabPage.Text, this.Font, text, tabPage.ForeColor);
+			TextRenderer.DrawText(e.Graphics, tabPage.Text, this.Font, e.Bounds, tabPage.ForeColor);
 		}
 		
 		protected override void Dispose(bool disposing)
