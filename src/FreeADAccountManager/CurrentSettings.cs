@@ -1,24 +1,4 @@
 using System.Collections.Generic;
-using System.ComponentModel;
-using System.Windows.Forms;
-using System.Security.Principal;
-using System.Security.AccessControl;
-using Microsoft.Win32;
-using System.Net.Mail;
-using System.Net.Mime;
-using System.DirectoryServices;
-using System.Timers;
-using System.Resources;
-using System.Xml.Linq;
-using System.Reflection.Emit;
-using System.Security.Cryptography;
-using System.Runtime.ExceptionServices;
-using System.Security;
-using System.Security.Policy;
-using System.Runtime.CompilerServices;
-using System.Linq.Expressions;
-using System.Linq;
-using System.Text.RegularExpressions;
 
 namespace FreeADAccountManager
 {
