@@ -32,7 +32,7 @@ namespace FreeADAccountManager
             userSrch.propColList.Add("objectclass", "Ascending");
             userSrch.propColList.Add("samaccountname", "Ascending");
             userSrch.propColList.Add("distinguishedname", "Ascending");
-            userSrch.propertyWithSearchMode.Add("displayname", 1);
+            userSrch.propertyWithSearchMode.Add("displayname", (int)SearchMode.StartsWith);
             userSrch.isNeedAnd = false;
 
             //Computers
@@ -43,7 +43,7 @@ namespace FreeADAccountManager
             computerSrch.propColList.Add("name", "Ascending");
             computerSrch.propColList.Add("operatingsystem", "Ascending");
             computerSrch.propColList.Add("distinguishedname", "Ascending");
-            computerSrch.propertyWithSearchMode.Add("name", 1);
+            computerSrch.propertyWithSearchMode.Add("name", (int)SearchMode.StartsWith);
 
             //Groups
             ObjTypeSearchSetting grSearch = new ObjTypeSearchSetting();
@@ -53,7 +53,7 @@ namespace FreeADAccountManager
             grSearch.propColList.Add("objectclass", "Ascending");
             grSearch.propColList.Add("samaccountname", "Ascending");
             grSearch.propColList.Add("distinguishedname", "Ascending");
-            grSearch.propertyWithSearchMode.Add("name", 1);
+            grSearch.propertyWithSearchMode.Add("name", (int)SearchMode.StartsWith);
 
             //Contacts
             ObjTypeSearchSetting contSrch = new ObjTypeSearchSetting();
@@ -62,7 +62,7 @@ namespace FreeADAccountManager
             contSrch.propColList.Add("objectclass", "Ascending");
             contSrch.propColList.Add("name", "Ascending");
             contSrch.propColList.Add("distinguishedname", "Ascending");
-            contSrch.propertyWithSearchMode.Add("displayname", 1);
+            contSrch.propertyWithSearchMode.Add("displayname", (int)SearchMode.StartsWith);
             contSrch.isNeedAnd = false;
 
             //Fill
